@@ -35,6 +35,19 @@ public class BuffData
 		}
 	}
 
+	/// <summary>
+	/// Looks up by key, which is the row position (see BuffDataTable). Null when unknown.
+	/// </summary>
+	public BuffInfo? GetBuffInfo(int Index)
+	{
+		BuffInfo info;
+		if( BuffInfos.TryGetValue(Index, out info) )
+		{
+			return info;
+		}
+		return null;
+	}
+
 	public void BuffDataTable(ArrayList pData)
 	{
 		for(int i = 1; i < pData.Count; i++)

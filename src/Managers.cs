@@ -541,6 +541,7 @@ public class Managers : SingletonMono<Managers>
 
 	void DataLoadedStep1()
     {
+		StartCoroutine(DataLoadedStep1Detail());
     }
 
 	/// <summary>

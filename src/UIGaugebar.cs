@@ -48,7 +48,7 @@ public class UIGaugebar : MonoBehaviour
 		property = transform.FindChild("Background").GetComponent<UISprite>();
 		// Start dereferences target here unguarded, so Setup must assign target before the first
 		// frame.
-		mobProperty = Singleton.SingletonMono<Managers>.I.Mob.GetMobBuffProperty(target.GetComponent<Body>());
+		mobProperty = SingletonMono<Managers>.I.Mob.GetMobBuffProperty(target.GetComponent<Body>());
 		property.spriteName = CFunc.GetMobGaugePropertyTexture(mobProperty);
 
 		labelhp = base.transform.FindChild("Hp").GetComponent<UILabel>();
@@ -139,7 +139,7 @@ public class UIGaugebar : MonoBehaviour
 		{
 			Body body = target.GetComponent<Body>();
 
-			EUtil.MobProperty mp = Singleton.SingletonMono<Managers>.I.Mob.GetMobBuffProperty(target.GetComponent<Body>());
+			EUtil.MobProperty mp = SingletonMono<Managers>.I.Mob.GetMobBuffProperty(target.GetComponent<Body>());
 
 			if (mobProperty != mp)
 			{
@@ -155,7 +155,7 @@ public class UIGaugebar : MonoBehaviour
 				State.BuffState buff = body.Stat.BuffStates[i];
 				// Only turn-counted active buffs are counted; passive or untimed effects never
 				// show on the badges.
-				if (buff.buffData.TurnCheck == false) continue; //  no_turn check
+				if (buff.buffData.TurnCheck == EUtil.BuffTurnCheckType.None) continue; //  no_turn check
 				if (buff.buffData.BuffType != EUtil.BuffType.ActiveBuff) continue;
 				if (buff.buffData.BuffEffectKind == EUtil.BuffEffectKind.Buff)
 				{
@@ -280,18 +280,18 @@ public class UIGaugebar : MonoBehaviour
 		{
 			// Only the first frame after a slot change recomputes the edge; icons keep their state
 			// until then.
-			if( nSelectSlot != Singleton.SingletonMono<Managers>.I.Mob.SelectSlotNum ) // 슬롯이 바뀔때 한번만 체크
+			if( nSelectSlot != SingletonMono<Managers>.I.Mob.SelectSlotNum ) // 슬롯이 바뀔때 한번만 체크
 			{
-				nSelectSlot = Singleton.SingletonMono<Managers>.I.Mob.SelectSlotNum;
+				nSelectSlot = SingletonMono<Managers>.I.Mob.SelectSlotNum;
 
 				// 스킬 사용하는 주인공 찾기. 
-				Body hero = Singleton.SingletonMono<Managers>.I.Mob.GetHero( CFunc.GetHeroSlot( Singleton.SingletonMono<Managers>.I.Mob.SelectSlotNum ) );
+				Body hero = SingletonMono<Managers>.I.Mob.GetHero( CFunc.GetHeroSlot( SingletonMono<Managers>.I.Mob.SelectSlotNum ) );
 
 				if( hero == null )
 				{
 					// Repeats the same lookup once; if the hero is still null, nSelectSlot is
 					// already stored, so no retry happens until the slot changes again.
-					hero = Singleton.SingletonMono<Managers>.I.Mob.GetHero( CFunc.GetHeroSlot( Singleton.SingletonMono<Managers>.I.Mob.SelectSlotNum ) );
+					hero = SingletonMono<Managers>.I.Mob.GetHero( CFunc.GetHeroSlot( SingletonMono<Managers>.I.Mob.SelectSlotNum ) );
 					if( hero == null )
 					{
 						return;

@@ -705,7 +705,7 @@ public class UIItemList : MonoBehaviour
             item.transform.FindChild("Image").GetComponent<UITexture>().mainTexture = sp1;
 
             UISprite sp2 = item.transform.FindChild("Star").GetComponent<UISprite>();
-            if (rate == global::EUtil.ItemRating.Common)
+            if (rate == global::EUtil.ItemRating.Normal)
             {
                 sp2.spriteName = "star_12";
             }
@@ -1450,7 +1450,7 @@ public class UIItemList : MonoBehaviour
             {
                 if (abilityType == EUtil.ItemAbility.HP || abilityType == EUtil.ItemAbility.Attack || abilityType == EUtil.ItemAbility.Defence)
                 {
-                    if (_ability.AddType == EUtil.ItemAddType.NumberInc)
+                    if (_ability.AddType == EUtil.ItemAddType.Plus)
                     { value += _ability.AddValue; }
                     else if (_ability.AddType == EUtil.ItemAddType.PercentInc)
                     { value += (stat * _ability.AddValue) / 100f; }
@@ -1470,7 +1470,7 @@ public class UIItemList : MonoBehaviour
             {
                 if (abilityType == EUtil.ItemAbility.HP || abilityType == EUtil.ItemAbility.Attack || abilityType == EUtil.ItemAbility.Defence)
                 {
-                    if (_ability.AddType == EUtil.ItemAddType.NumberInc)
+                    if (_ability.AddType == EUtil.ItemAddType.Plus)
                     { value += _ability.AddValue; }
                     else if (_ability.AddType == EUtil.ItemAddType.PercentInc)
                     { value += (stat * _ability.AddValue) / 100f; }

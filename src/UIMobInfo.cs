@@ -114,7 +114,7 @@ public class UIMobInfo : MonoBehaviour
 	        {
 	            State.BuffState b = _targetBody.Stat.BuffStates[i];
 	
-	            if (b.buffData.TurnCheck == EUtil.BuffTurnCheck.DontCheck)
+	            if (b.buffData.TurnCheck == EUtil.BuffTurnCheckType.None)
 	            {
 	                continue;
 	            }

@@ -1,0 +1,12 @@
+/// <summary>
+/// The effect table. Only its text (szData, set by DataTableLoader) is kept: no line reads its
+/// rows yet. Delete drops it, as Managers does on exit.
+/// </summary>
+public class EffectData
+{
+	public static string szData = string.Empty;
+
+	public static void Delete() {
+		szData = string.Empty;
+	}
+}

@@ -1,0 +1,15 @@
+// Stand-in for NGUI's TweenAlpha: tweens the alpha of the widget or panel on its GameObject from
+// `from` to `to`.
+using UnityEngine;
+
+public class TweenAlpha : UITweener
+{
+	public float from = 1f;
+	public float to = 1f;
+
+	protected override void OnUpdate(float factor)
+	{
+		UIRect rect = GetComponent<UIRect>();
+		if (rect != null) rect.alpha = Mathf.Lerp(from, to, factor);
+	}
+}

@@ -1,0 +1,13 @@
+// Stand-in for NGUI's UISlider (a progress bar/gauge): value is kept within 0..1.
+using UnityEngine;
+
+public class UISlider : MonoBehaviour
+{
+	float mValue = 1f;
+
+	public float value
+	{
+		get { return mValue; }
+		set { mValue = Mathf.Clamp01(value); }
+	}
+}

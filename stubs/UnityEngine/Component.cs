@@ -1,0 +1,103 @@
+// Stand-in for Unity's UnityEngine.Component: something attached to a GameObject; forwards the
+// GameObject's shortcuts (transform, tag, GetComponent..., SendMessage) and the old camera/animation ones.
+using System;
+
+namespace UnityEngine
+{
+	public class Component : Object
+	{
+		[NonSerialized] internal GameObject m_gameObject;
+
+		public GameObject gameObject
+		{
+			get { return m_gameObject; }
+		}
+
+		public Transform transform
+		{
+			get { return m_gameObject != null ? m_gameObject.transform : null; }
+		}
+
+		public override string name
+		{
+			get { return m_gameObject != null ? m_gameObject.name : m_name; }
+			set
+			{
+				if (m_gameObject != null)
+				{
+					m_gameObject.name = value;
+				}
+				else
+				{
+					m_name = value;
+				}
+			}
+		}
+
+		public string tag
+		{
+			get { return m_gameObject.tag; }
+			set { m_gameObject.tag = value; }
+		}
+
+		public Camera camera
+		{
+			get { return m_gameObject.camera; }
+		}
+
+		public Animation animation
+		{
+			get { return m_gameObject.animation; }
+		}
+
+		public T GetComponent<T>()
+		{
+			return m_gameObject.GetComponent<T>();
+		}
+
+		public Component GetComponent(Type type)
+		{
+			return m_gameObject.GetComponent(type);
+		}
+
+		public T[] GetComponents<T>()
+		{
+			return m_gameObject.GetComponents<T>();
+		}
+
+		public T GetComponentInChildren<T>()
+		{
+			return m_gameObject.GetComponentInChildren<T>();
+		}
+
+		public T[] GetComponentsInChildren<T>()
+		{
+			return m_gameObject.GetComponentsInChildren<T>();
+		}
+
+		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		{
+			return m_gameObject.GetComponentsInChildren<T>(includeInactive);
+		}
+
+		public void SendMessage(string methodName)
+		{
+			m_gameObject.SendMessage(methodName);
+		}
+
+		public void SendMessage(string methodName, object value)
+		{
+			m_gameObject.SendMessage(methodName, value);
+		}
+
+		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		{
+			m_gameObject.SendMessage(methodName, value, options);
+		}
+
+		public void SendMessage(string methodName, SendMessageOptions options)
+		{
+			m_gameObject.SendMessage(methodName, options);
+		}
+	}
+}

@@ -1,0 +1,72 @@
+// Stand-in for Unity's UnityEngine.GUI (immediate-mode GUI): nothing is drawn; what OnGUI draws is
+// recorded in Engine.Gui (label and box text, the name of a drawn texture), reset each frame.
+namespace UnityEngine
+{
+	public static class GUI
+	{
+		private static GUISkin s_skin;
+
+		public static Color color { get; set; } = Color.white;
+		public static Color contentColor { get; set; } = Color.white;
+		public static int depth { get; set; }
+		public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
+
+		public static GUISkin skin
+		{
+			get
+			{
+				if (s_skin == null)
+				{
+					s_skin = new GUISkin();
+				}
+				return s_skin;
+			}
+			set { s_skin = value; }
+		}
+
+		public static void Label(Rect position, string text)
+		{
+			Record(text);
+		}
+
+		public static void Label(Rect position, Texture image, GUIStyle style)
+		{
+			Record(image);
+		}
+
+		public static void Box(Rect position, string text)
+		{
+			Record(text);
+		}
+
+		public static void DrawTexture(Rect position, Texture image)
+		{
+			Record(image);
+		}
+
+		private static void Record(string text)
+		{
+			Engine.Gui.Add(text ?? "");
+		}
+
+		private static void Record(Texture image)
+		{
+			Engine.Gui.Add(image != null ? image.name ?? "" : "");
+		}
+
+		/// <summary>Unity resets the GUI state before OnGUI runs each frame.</summary>
+		internal static void BeginFrame()
+		{
+			color = Color.white;
+			contentColor = Color.white;
+			depth = 0;
+			matrix = Matrix4x4.identity;
+		}
+
+		internal static void Reset()
+		{
+			BeginFrame();
+			s_skin = null;
+		}
+	}
+}

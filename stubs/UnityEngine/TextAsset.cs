@@ -1,0 +1,30 @@
+// Stand-in for Unity's UnityEngine.TextAsset: the text of a data file (Resources.Load reads it from
+// Resources/ beside the build).
+using System.Text;
+
+namespace UnityEngine
+{
+	public class TextAsset : Object
+	{
+		private readonly string m_text;
+
+		public TextAsset() : this("")
+		{
+		}
+
+		public TextAsset(string text)
+		{
+			m_text = text;
+		}
+
+		public string text
+		{
+			get { return m_text; }
+		}
+
+		public override string ToString()
+		{
+			return m_text;
+		}
+	}
+}
