@@ -43,6 +43,5 @@ namespace UnityEngine
 		{
 			m_playing = false;
 		}
-
 	}
 }

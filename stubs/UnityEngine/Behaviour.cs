@@ -21,6 +21,5 @@ namespace UnityEngine
 				Scene.EnabledChanged(this);
 			}
 		}
-
 	}
 }

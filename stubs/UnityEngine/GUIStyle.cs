@@ -12,7 +12,6 @@ namespace UnityEngine
 		public GUIStyle()
 		{
 		}
-
 	}
 
 	public sealed class GUIStyleState

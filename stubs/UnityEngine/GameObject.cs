@@ -247,6 +247,5 @@ namespace UnityEngine
 			}
 			return found;
 		}
-
 	}
 }

@@ -6,6 +6,5 @@ namespace UnityEngine
 		public static void DrawWireCube(Vector3 center, Vector3 size)
 		{
 		}
-
 	}
 }

@@ -33,6 +33,5 @@ namespace UnityEngine
 		{
 			return layer >= 0 && layer < TagManager.Layers.Count ? TagManager.Layers[layer] : "";
 		}
-
 	}
 }

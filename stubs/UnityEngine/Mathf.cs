@@ -8,6 +8,7 @@ namespace UnityEngine
 		public const float Infinity = float.PositiveInfinity;
 		public const float Deg2Rad = 0.0174532924f;
 		public const float Rad2Deg = 57.29578f;
+
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Min(float a, float b) { return a < b ? a : b; }
@@ -15,6 +16,7 @@ namespace UnityEngine
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
+
 		public static float Clamp(float value, float min, float max)
 		{
 			return value < min ? min : (value > max ? max : value);
@@ -29,6 +31,5 @@ namespace UnityEngine
 		{
 			return a + (b - a) * Clamp01(t);
 		}
-
 	}
 }

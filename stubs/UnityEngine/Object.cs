@@ -58,7 +58,7 @@ namespace UnityEngine
 
 		public override string ToString()
 		{
-			return (m_name ?? "") + " (" + GetType().FullName + ")";
+			return (name ?? "") + " (" + GetType().FullName + ")";
 		}
 
 		public static Object Instantiate(Object original)

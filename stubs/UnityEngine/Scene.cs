@@ -239,7 +239,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>Gives each unset GameObject/Component inspector field of a script on a blank object a blank
-		/// child named after the field; an unset (or empty) array or list of them gets three, named field0..2.</summary>
+		/// child named after the field; an unset (or empty) array of them gets three, named field0..2. (Lists are
+		/// left alone: scripts use them as their own containers.)</summary>
 		internal static void FillInspectorFields(Component c)
 		{
 			Type type = c.GetType();
@@ -273,20 +274,6 @@ namespace UnityEngine
 								arr.SetValue(BlankRef(c.transform, f.Name + i, et), i);
 							}
 							f.SetValue(c, arr);
-						}
-					}
-					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && IsSceneRefType(ft.GetGenericArguments()[0]))
-					{
-						IList list = value as IList;
-						if (list == null || list.Count == 0)
-						{
-							list = list ?? (IList)Activator.CreateInstance(ft);
-							Type et = ft.GetGenericArguments()[0];
-							for (int i = 0; i < 3; i++)
-							{
-								list.Add(BlankRef(c.transform, f.Name + i, et));
-							}
-							f.SetValue(c, list);
 						}
 					}
 				}

@@ -30,6 +30,5 @@ namespace UnityEngine
 				m_pixels[y * width + x] = color;
 			}
 		}
-
 	}
 }

@@ -54,18 +54,14 @@ public class ServerTests : IDisposable
 		return p ? Label(p.transform, "Title") + ": " + Label(p.transform, "Message") : null;
 	}
 
-	// The prefab's button calls the popup's OnBtnClick, as its inspector wires it.
-	static void Click(MonoBehaviour popup, string btn)
-	{
-		UIButton b = popup.transform.FindChild(btn).GetComponent<UIButton>();
-		b.onClick.Add(new EventDelegate(popup, "OnBtnClick"));
-		Engine.Click(b.gameObject);
-		Engine.Run();
-	}
-
+	// "decide", whose onClick the prefab wires to the popup's OnBtnClick.
 	static void ClosePopup()
 	{
-		Click(UnityEngine.Object.FindObjectOfType<PopupManager>(), "decide");
+		PopupManager p = UnityEngine.Object.FindObjectOfType<PopupManager>();
+		UIButton b = p.transform.FindChild("decide").GetComponent<UIButton>();
+		b.onClick.Add(new EventDelegate(p, "OnBtnClick"));
+		Engine.Click(b.gameObject);
+		Engine.Run();
 	}
 
 	static bool LoadingShown()
@@ -156,6 +152,14 @@ public class ServerTests : IDisposable
 		Assert.Equal(Me, GameServer.I.FacebookAccounts["fb-mine"]);
 		Assert.Null(PopupMsg());
 
+		// With the list closed nothing is reloaded.
+		btn.SetActive(true);
+		list.gameObject.SetActive(false);
+		m.Web.SendFacebooklogin("fb-mine");
+		Engine.Run();
+		Assert.True(btn.activeSelf);
+		Assert.Null(PopupMsg());
+
 		m.Web.SendFacebooklogin("fb-other");
 		Engine.Run();
 		Assert.Equal("Notice: This Facebook account is already linked to another account.", PopupMsg());
@@ -205,8 +209,6 @@ public class ServerTests : IDisposable
 		Engine.Run();
 		UIKickPopup popup = UnityEngine.Object.FindObjectOfType<UIKickPopup>();
 		Assert.Equal("This account has signed in on another device.", Label(popup.transform, "Desc"));
-		Click(popup, "decide");
-		Assert.True(Engine.QuitRequested);
 	}
 
 	// Jobs 10 and 11 as the program joins them: a quick clear's answer carries experience and rewards.

@@ -26,7 +26,7 @@ public class StartTests : IDisposable
 	// The managers that Managers' getters hand out (the socket and analytics are components it keeps).
 	static Component[] Managed(Managers m)
 	{
-		return typeof(Managers).GetProperties(BindingFlags.Public | BindingFlags.Instance)
+		return typeof(Managers).GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)
 			.Where(p => typeof(Component).IsAssignableFrom(p.PropertyType) && p.Name != "Socket" && p.Name != "Analytics")
 			.Select(p => (Component)p.GetValue(m)).ToArray();
 	}
@@ -160,7 +160,7 @@ public class StartTests : IDisposable
 		Engine.Level("LobbyLogin");
 		Engine.Pause(true);
 		Assert.Equal(1.5f, Time.timeScale);
-		Assert.DoesNotContain("OnApplicationPause => True", Engine.Log.Skip(Engine.Log.LastIndexOf("OnApplicationPause => False") + 1));
+		Assert.False(CFunc.isPause);
 	}
 
 	[Fact]
@@ -196,7 +196,7 @@ public class StartTests : IDisposable
 		SingletonMono<Managers>.I.Stage.BGImg = "3";
 		SceneFade fade = Camera.main.gameObject.AddComponent<SceneFade>();
 		Engine.Run(1);
-		// opaque until asked: the background, the title, the tip heading and (no tip yet) an empty line
+		// opaque until asked: the overlay (a clear texture over the background), the title, the tip heading and (no tip yet) an empty line
 		Assert.Equal(new[] { "", "Loading", "Tip", "" }, Engine.Gui);
 
 		Time.timeScale = 0f;
