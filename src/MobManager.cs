@@ -48,8 +48,8 @@ public class MobManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Puts the enemies of the trigger's zone under physics (a Rigidbody each), so they start
-	/// moving; they become the enemies of the battle.
+	/// Puts the enemies of the trigger's zone under physics (a Rigidbody each) and orders them to
+	/// move; they become the enemies of the battle.
 	/// </summary>
 	public void AddEnemyRigidbody(string triggerName)
 	{
@@ -58,6 +58,7 @@ public class MobManager : MonoBehaviour
 		{
 			if (b.GetComponent<Rigidbody>() == null)
 				b.gameObject.AddComponent<Rigidbody>();
+			b.AnimCtrl.PlayOrder(EUtil.EOrderType.Move);
 			enemies.Add(b);
 		}
 	}
