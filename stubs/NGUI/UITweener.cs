@@ -14,8 +14,6 @@ public abstract class UITweener : MonoBehaviour
 
 	float mFactor;
 
-	public float tweenFactor { get { return mFactor; } }
-
 	/// <summary>Applies the tween at the given point (0 = from, 1 = to).</summary>
 	protected abstract void OnUpdate(float factor);
 

@@ -16,15 +16,6 @@ namespace SocketIO
 
 		void Awake()
 		{
-			Connect();
-		}
-
-		public void Connect()
-		{
-			if (connected)
-			{
-				return;
-			}
 			connected = true;
 			GameServer.I.Connect(Deliver);
 		}

@@ -1,8 +1,7 @@
-// Stand-in for Unity's UnityEngine.Application: platform facts (an Android player, not the editor),
-// the loaded scene's name, the log callback (RegisterLogCallback), Quit/OpenURL (recorded), and a
-// persistent data folder (a temp folder).
+// Stand-in for Unity's UnityEngine.Application: a player (not the editor) in Korean, the loaded scene's
+// name, the log callback (RegisterLogCallback), Quit (recorded), and a persistent data folder (a temp
+// folder).
 using System;
-using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
@@ -16,19 +15,16 @@ namespace UnityEngine
 		internal static string s_persistentDataPath;
 
 		internal static bool s_quitRequested;
-		internal static readonly List<string> s_openedUrls = new List<string>();
 
 		public static bool isEditor
 		{
 			get { return false; }
 		}
 
-		public static RuntimePlatform platform
+		public static SystemLanguage systemLanguage
 		{
-			get { return RuntimePlatform.Android; }
+			get { return SystemLanguage.Korean; }
 		}
-
-		public static SystemLanguage systemLanguage { get; internal set; } = SystemLanguage.Korean;
 
 		public static string loadedLevelName
 		{
@@ -62,20 +58,13 @@ namespace UnityEngine
 			s_quitRequested = true;
 		}
 
-		public static void OpenURL(string url)
-		{
-			s_openedUrls.Add(url);
-		}
-
 		internal static void Reset()
 		{
 			s_logCallback = null;
 			s_loadedLevelName = "";
 			s_quitRequested = false;
-			s_openedUrls.Clear();
 			runInBackground = false;
 			targetFrameRate = -1;
-			systemLanguage = SystemLanguage.Korean;
 		}
 	}
 }

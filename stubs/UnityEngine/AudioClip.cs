@@ -1,8 +1,7 @@
-// Stand-in for Unity's UnityEngine.AudioClip: a sound asset (a blank placeholder; only its name and length).
+// Stand-in for Unity's UnityEngine.AudioClip: a sound asset (a blank placeholder; only its name).
 namespace UnityEngine
 {
 	public sealed class AudioClip : Object
 	{
-		public float length { get; set; }
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Bounds: an axis-aligned box (center, size).
+// Stand-in for Unity's UnityEngine.Bounds: an axis-aligned box (center, extents), made from center and size.
 namespace UnityEngine
 {
 	public struct Bounds
@@ -10,12 +10,6 @@ namespace UnityEngine
 		{
 			this.center = center;
 			extents = size * 0.5f;
-		}
-
-		public Vector3 size
-		{
-			get { return extents * 2f; }
-			set { extents = value * 0.5f; }
 		}
 
 		public Vector3 min
@@ -49,11 +43,6 @@ namespace UnityEngine
 		{
 			Vector3 a0 = min, a1 = max, b0 = bounds.min, b1 = bounds.max;
 			return a0.x <= b1.x && a1.x >= b0.x && a0.y <= b1.y && a1.y >= b0.y && a0.z <= b1.z && a1.z >= b0.z;
-		}
-
-		public override string ToString()
-		{
-			return "Center: " + center + ", Extents: " + extents;
 		}
 	}
 }

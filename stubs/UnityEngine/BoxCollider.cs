@@ -1,9 +1,8 @@
-// Stand-in for Unity's UnityEngine.BoxCollider: a box (center, size in the object's local space).
+// Stand-in for Unity's UnityEngine.BoxCollider: a box (size in the object's local space, centred on it).
 namespace UnityEngine
 {
 	public class BoxCollider : Collider
 	{
-		public Vector3 center { get; set; } = Vector3.zero;
 		public Vector3 size { get; set; } = Vector3.one;
 
 		public override Bounds bounds
@@ -11,10 +10,10 @@ namespace UnityEngine
 			get
 			{
 				Vector3 e = size * 0.5f;
-				Bounds b = new Bounds(transform.TransformPoint(center), Vector3.zero);
+				Bounds b = new Bounds(transform.position, Vector3.zero);
 				for (int i = 0; i < 8; i++)
 				{
-					Vector3 corner = center + new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z);
+					Vector3 corner = new Vector3((i & 1) == 0 ? -e.x : e.x, (i & 2) == 0 ? -e.y : e.y, (i & 4) == 0 ? -e.z : e.z);
 					b.Encapsulate(transform.TransformPoint(corner));
 				}
 				return b;
@@ -26,7 +25,7 @@ namespace UnityEngine
 			// In the box's local space the box is axis aligned (slab test); distances are measured back in world space.
 			Vector3 o = transform.InverseTransformPoint(ray.origin);
 			Vector3 d = transform.InverseTransformPoint(ray.origin + ray.direction) - o;
-			Vector3 min = center - size * 0.5f, max = center + size * 0.5f;
+			Vector3 min = size * -0.5f, max = size * 0.5f;
 			float tmin = 0f, tmax = float.MaxValue;
 			for (int i = 0; i < 3; i++)
 			{

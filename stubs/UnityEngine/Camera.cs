@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.Camera: projection math for real (perspective with fieldOfView, or
-// orthographic with orthographicSize; aspect from the screen and the viewport rect unless set), viewport
+// orthographic with orthographicSize; aspect from the screen and the viewport rect), viewport
 // and screen conversions, and Camera.main (the camera tagged MainCamera, else a blank "Main Camera").
 using System;
 using System.Collections.Generic;
@@ -8,29 +8,22 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public float fieldOfView { get; set; } = 60f;
+		public float fieldOfView { get; } = 60f;
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
-		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
+		public float nearClipPlane { get; } = 0.3f;
+		public float farClipPlane { get; } = 1000f;
 		public float depth { get; set; }
 		public int cullingMask { get; set; } = -1;
-		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
-
-		private float m_aspect = -1f;
 
 		public float aspect
 		{
 			get
 			{
-				if (m_aspect > 0f)
-				{
-					return m_aspect;
-				}
-				return pixelHeight > 0f ? pixelWidth / pixelHeight : 1f;
+				Rect p = pixelRect;
+				return p.height > 0f ? p.width / p.height : 1f;
 			}
-			set { m_aspect = value; }
 		}
 
 		public Rect pixelRect
@@ -38,19 +31,9 @@ namespace UnityEngine
 			get
 			{
 				Rect r = rect;
-				float x0 = Mathf.Clamp01(r.xMin), y0 = Mathf.Clamp01(r.yMin), x1 = Mathf.Clamp01(r.xMax), y1 = Mathf.Clamp01(r.yMax);
+				float x0 = Mathf.Clamp01(r.x), y0 = Mathf.Clamp01(r.y), x1 = Mathf.Clamp01(r.x + r.width), y1 = Mathf.Clamp01(r.y + r.height);
 				return new Rect(x0 * Screen.width, y0 * Screen.height, (x1 - x0) * Screen.width, (y1 - y0) * Screen.height);
 			}
-		}
-
-		public float pixelWidth
-		{
-			get { return pixelRect.width; }
-		}
-
-		public float pixelHeight
-		{
-			get { return pixelRect.height; }
 		}
 
 		public static Camera main
@@ -151,11 +134,6 @@ namespace UnityEngine
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
 			return ViewportToScreenPoint(WorldToViewportPoint(position));
-		}
-
-		public Vector3 ScreenToWorldPoint(Vector3 position)
-		{
-			return ViewportToWorldPoint(ScreenToViewportPoint(position));
 		}
 
 		public Ray ScreenPointToRay(Vector3 position)

@@ -1,26 +1,19 @@
-// Stand-in for Unity's UnityEngine.CapsuleCollider: a capsule (center, radius, height along direction
-// 0=x, 1=y, 2=z), scaled by the object's scale.
+// Stand-in for Unity's UnityEngine.CapsuleCollider: a capsule (radius, height along the object's y axis,
+// centred on it), scaled by the object's scale.
 namespace UnityEngine
 {
 	public class CapsuleCollider : Collider
 	{
-		public Vector3 center { get; set; } = Vector3.zero;
 		public float radius { get; set; } = 0.5f;
 		public float height { get; set; } = 2f;
-		public int direction { get; set; } = 1;
 
 		private void Segment(out Vector3 a, out Vector3 b, out float r)
 		{
 			Vector3 scale = transform.lossyScale;
-			Vector3 axis = Vector3.zero;
-			axis[direction] = 1f;
-			float axisScale = Mathf.Abs(scale[direction]);
-			Vector3 other = scale;
-			other[direction] = 0f;
-			r = radius * MaxAbs(other);
-			float half = Mathf.Max(0f, height * axisScale * 0.5f - r);
-			Vector3 c = transform.TransformPoint(center);
-			Vector3 dir = transform.rotation * axis;
+			r = radius * Mathf.Max(Mathf.Abs(scale.x), Mathf.Abs(scale.z));
+			float half = Mathf.Max(0f, height * Mathf.Abs(scale.y) * 0.5f - r);
+			Vector3 c = transform.position;
+			Vector3 dir = transform.rotation * Vector3.up;
 			a = c - dir * half;
 			b = c + dir * half;
 		}

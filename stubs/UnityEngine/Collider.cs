@@ -1,11 +1,10 @@
-// Stand-in for Unity's UnityEngine.Collider: a physics shape on an object (enabled, isTrigger, world
-// bounds, attached rigidbody). The shapes are BoxCollider, SphereCollider and CapsuleCollider; Physics
-// uses them for raycasts and trigger messages.
+// Stand-in for Unity's UnityEngine.Collider: a physics shape on an object (isTrigger, world bounds,
+// attached rigidbody). The shapes are BoxCollider and CapsuleCollider; Physics uses them for raycasts
+// and trigger messages.
 namespace UnityEngine
 {
 	public abstract class Collider : Component
 	{
-		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
 
 		public Rigidbody attachedRigidbody
@@ -29,11 +28,6 @@ namespace UnityEngine
 
 		/// <summary>Distance along the ray to the shape's surface, or -1 when the ray misses it.</summary>
 		internal abstract float Intersect(Ray ray);
-
-		internal static float MaxAbs(Vector3 v)
-		{
-			return Mathf.Max(Mathf.Abs(v.x), Mathf.Max(Mathf.Abs(v.y), Mathf.Abs(v.z)));
-		}
 
 		/// <summary>Ray against a sphere; distance or -1.</summary>
 		internal static float RaySphere(Ray ray, Vector3 center, float radius)

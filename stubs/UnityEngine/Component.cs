@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.Component: something attached to a GameObject; forwards the
-// GameObject's shortcuts (transform, tag, GetComponent..., SendMessage) and the old camera/animation ones.
+// GameObject's shortcuts (transform, tag, GetComponent...) and the old camera one.
 using System;
 
 namespace UnityEngine
@@ -37,17 +37,11 @@ namespace UnityEngine
 		public string tag
 		{
 			get { return m_gameObject.tag; }
-			set { m_gameObject.tag = value; }
 		}
 
 		public Camera camera
 		{
 			get { return m_gameObject.camera; }
-		}
-
-		public Animation animation
-		{
-			get { return m_gameObject.animation; }
 		}
 
 		public T GetComponent<T>()
@@ -58,11 +52,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type)
 		{
 			return m_gameObject.GetComponent(type);
-		}
-
-		public T[] GetComponents<T>()
-		{
-			return m_gameObject.GetComponents<T>();
 		}
 
 		public T GetComponentInChildren<T>()
@@ -78,26 +67,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			return m_gameObject.GetComponentsInChildren<T>(includeInactive);
-		}
-
-		public void SendMessage(string methodName)
-		{
-			m_gameObject.SendMessage(methodName);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			m_gameObject.SendMessage(methodName, value);
-		}
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			m_gameObject.SendMessage(methodName, value, options);
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			m_gameObject.SendMessage(methodName, options);
 		}
 	}
 }

@@ -23,7 +23,7 @@ namespace UnityEngine
 			}
 			if (!owner.m_gameObject.activeInHierarchy)
 			{
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+				Debug.LogError("Coroutine not started: the game object '" + owner.name + "' is inactive");
 				return null;
 			}
 			Coroutine c = new Coroutine();

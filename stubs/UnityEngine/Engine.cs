@@ -12,14 +12,15 @@
 //   Engine.Axis(name, value)        Input.GetAxis value.
 //   Engine.Mouse(pos, button0)      Input.mousePosition and mouse button 0.
 //   Engine.Touches(touches)         Input.touches for the next frame.
-//   Engine.Pause(paused), Engine.Focus(focused)   OnApplicationPause/OnApplicationFocus to every live script.
+//   Engine.Pause(paused)            OnApplicationPause to every live script.
+//   Engine.Focus(focused)           OnApplicationFocus to every live script.
 //   Engine.Click(go)                go.SendMessage("OnClick") (NGUI's UIButton.OnClick sets UIButton.current).
 //   Engine.Press(go, pressed), Engine.Drag(go, delta)   OnPress(bool) / OnDrag(Vector2).
 //   Engine.Level(name)              Application.loadedLevelName (the scene the run stands for).
 //   Engine.Log                      every Debug.Log* message since Reset (also printed to the console).
 //   Engine.Sounds                   names of AudioClips played (AudioSource.Play/PlayOneShot) since Reset.
-//   Engine.Gui                      what OnGUI drew in the last frame (GUI.Label/Box text, DrawTexture texture name).
-//   Engine.QuitRequested, Engine.OpenedUrls   Application.Quit / OpenURL since Reset.
+//   Engine.Gui                      what OnGUI drew in the last frame (GUI.Label text or texture name).
+//   Engine.QuitRequested            Application.Quit since Reset.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -33,11 +34,6 @@ namespace UnityEngine
 		public static bool QuitRequested
 		{
 			get { return Application.s_quitRequested; }
-		}
-
-		public static IList<string> OpenedUrls
-		{
-			get { return Application.s_openedUrls.AsReadOnly(); }
 		}
 
 		public static void Reset()
@@ -73,7 +69,6 @@ namespace UnityEngine
 			Time.s_unscaledDeltaTime = dt;
 			Time.s_deltaTime = dt * Time.timeScale;
 			Time.s_time += Time.s_deltaTime;
-			Time.s_unscaledTime += dt;
 			Time.s_realtime += dt;
 
 			RunStarts();

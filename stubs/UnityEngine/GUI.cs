@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.GUI (immediate-mode GUI): nothing is drawn; what OnGUI draws is
-// recorded in Engine.Gui (label and box text, the name of a drawn texture), reset each frame.
+// recorded in Engine.Gui (label text, the name of a texture drawn as a label), reset each frame.
 namespace UnityEngine
 {
 	public static class GUI
@@ -21,7 +21,6 @@ namespace UnityEngine
 				}
 				return s_skin;
 			}
-			set { s_skin = value; }
 		}
 
 		public static void Label(Rect position, string text)
@@ -30,16 +29,6 @@ namespace UnityEngine
 		}
 
 		public static void Label(Rect position, Texture image, GUIStyle style)
-		{
-			Record(image);
-		}
-
-		public static void Box(Rect position, string text)
-		{
-			Record(text);
-		}
-
-		public static void DrawTexture(Rect position, Texture image)
 		{
 			Record(image);
 		}

@@ -25,14 +25,6 @@ namespace UnityEngine
 		{
 		}
 
-		public GameObject(string name, params Type[] components) : this(name, true, false)
-		{
-			foreach (Type t in components)
-			{
-				AddComponent(t);
-			}
-		}
-
 		internal GameObject(string name, bool inScene, bool blank)
 		{
 			m_name = name;
@@ -106,7 +98,7 @@ namespace UnityEngine
 			{
 				if (value < 0 || value > 31)
 				{
-					throw new ArgumentException("A game object can only be in one layer. The layer needs to be in the range [0...31]");
+					throw new ArgumentException("layer " + value + " is not 0..31");
 				}
 				m_layer = value;
 			}
@@ -211,16 +203,6 @@ namespace UnityEngine
 
 		// ---- messages ---------------------------------------------------------------------------
 
-		public void SendMessage(string methodName)
-		{
-			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
 		public void SendMessage(string methodName, SendMessageOptions options)
 		{
 			SendMessage(methodName, null, options);
@@ -236,14 +218,14 @@ namespace UnityEngine
 
 		// ---- finding ----------------------------------------------------------------------------
 
-		/// <summary>Finds an active object of the scene by name (or a "root/child" path); in the blank
-		/// scene a name that is not there is made as a blank root object.</summary>
+		/// <summary>Finds an active object of the scene by name; in the blank scene a name that is not
+		/// there is made as a blank root object.</summary>
 		public static GameObject Find(string name)
 		{
 			GameObject found = Scene.FindByName(name);
 			if (found == null)
 			{
-				found = Scene.MakeBlankPath(name);
+				found = Scene.MakeBlankRoot(name);
 			}
 			return found;
 		}

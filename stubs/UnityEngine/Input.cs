@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.Input: keys, axes, mouse and touches as the host's part feeds them
-// through Engine.Key/Axis/Mouse/Touches. GetKeyDown/GetKeyUp (and GetMouseButtonDown/Up) are true during
-// the first frame that Engine.Run runs after the change; touches last for the next frame.
+// through Engine.Key/Axis/Mouse/Touches. GetKeyDown (and GetMouseButtonDown) is true during the first
+// frame that Engine.Run runs after the key goes down; touches last for the next frame.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,7 +10,6 @@ namespace UnityEngine
 		internal static readonly HashSet<KeyCode> s_held = new HashSet<KeyCode>();
 		private static readonly HashSet<KeyCode> s_heldLastFrame = new HashSet<KeyCode>();
 		private static readonly HashSet<KeyCode> s_down = new HashSet<KeyCode>();
-		private static readonly HashSet<KeyCode> s_up = new HashSet<KeyCode>();
 		internal static readonly Dictionary<string, float> s_axes = new Dictionary<string, float>();
 		internal static Vector3 s_mousePosition;
 		internal static Touch[] s_touches = new Touch[0];
@@ -24,11 +23,6 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key)
 		{
 			return s_down.Contains(key);
-		}
-
-		public static bool GetKeyUp(KeyCode key)
-		{
-			return s_up.Contains(key);
 		}
 
 		public static float GetAxis(string axisName)
@@ -47,11 +41,6 @@ namespace UnityEngine
 			return GetKeyDown(KeyCode.Mouse0 + button);
 		}
 
-		public static bool GetMouseButtonUp(int button)
-		{
-			return GetKeyUp(KeyCode.Mouse0 + button);
-		}
-
 		public static Vector3 mousePosition
 		{
 			get { return s_mousePosition; }
@@ -62,33 +51,20 @@ namespace UnityEngine
 			get { return s_touches.Length; }
 		}
 
-		public static Touch[] touches
-		{
-			get { return (Touch[])s_touches.Clone(); }
-		}
-
 		public static Touch GetTouch(int index)
 		{
 			return s_touches[index];
 		}
 
-		/// <summary>Start of a frame: key edges since the last frame; touches not fed again are gone.</summary>
+		/// <summary>Start of a frame: keys gone down since the last frame; touches not fed again are gone.</summary>
 		internal static void BeginFrame()
 		{
 			s_down.Clear();
-			s_up.Clear();
 			foreach (KeyCode k in s_held)
 			{
 				if (!s_heldLastFrame.Contains(k))
 				{
 					s_down.Add(k);
-				}
-			}
-			foreach (KeyCode k in s_heldLastFrame)
-			{
-				if (!s_held.Contains(k))
-				{
-					s_up.Add(k);
 				}
 			}
 			s_heldLastFrame.Clear();
@@ -105,7 +81,6 @@ namespace UnityEngine
 			s_held.Clear();
 			s_heldLastFrame.Clear();
 			s_down.Clear();
-			s_up.Clear();
 			s_axes.Clear();
 			s_mousePosition = Vector3.zero;
 			s_touches = new Touch[0];

@@ -1,6 +1,4 @@
 // Stand-in for Unity's UnityEngine.Matrix4x4: a 4x4 transform matrix (row, column), computed for real.
-using System;
-
 namespace UnityEngine
 {
 	public struct Matrix4x4
@@ -10,39 +8,6 @@ namespace UnityEngine
 		public float m20, m21, m22, m23;
 		public float m30, m31, m32, m33;
 
-		public float this[int row, int column]
-		{
-			get { return this[row + column * 4]; }
-			set { this[row + column * 4] = value; }
-		}
-
-		/// <summary>Column-major index, as Unity's.</summary>
-		public float this[int index]
-		{
-			get
-			{
-				switch (index)
-				{
-					case 0: return m00; case 1: return m10; case 2: return m20; case 3: return m30;
-					case 4: return m01; case 5: return m11; case 6: return m21; case 7: return m31;
-					case 8: return m02; case 9: return m12; case 10: return m22; case 11: return m32;
-					case 12: return m03; case 13: return m13; case 14: return m23; case 15: return m33;
-					default: throw new IndexOutOfRangeException("Invalid matrix index!");
-				}
-			}
-			set
-			{
-				switch (index)
-				{
-					case 0: m00 = value; break; case 1: m10 = value; break; case 2: m20 = value; break; case 3: m30 = value; break;
-					case 4: m01 = value; break; case 5: m11 = value; break; case 6: m21 = value; break; case 7: m31 = value; break;
-					case 8: m02 = value; break; case 9: m12 = value; break; case 10: m22 = value; break; case 11: m32 = value; break;
-					case 12: m03 = value; break; case 13: m13 = value; break; case 14: m23 = value; break; case 15: m33 = value; break;
-					default: throw new IndexOutOfRangeException("Invalid matrix index!");
-				}
-			}
-		}
-
 		public static Matrix4x4 identity
 		{
 			get
@@ -51,11 +16,6 @@ namespace UnityEngine
 				m.m00 = m.m11 = m.m22 = m.m33 = 1f;
 				return m;
 			}
-		}
-
-		public static Matrix4x4 zero
-		{
-			get { return new Matrix4x4(); }
 		}
 
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
@@ -76,97 +36,6 @@ namespace UnityEngine
 			m.m23 = pos.z;
 			m.m33 = 1f;
 			return m;
-		}
-
-		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
-		{
-			Matrix4x4 r = new Matrix4x4();
-			for (int i = 0; i < 4; i++)
-			{
-				for (int j = 0; j < 4; j++)
-				{
-					r[i, j] = a[i, 0] * b[0, j] + a[i, 1] * b[1, j] + a[i, 2] * b[2, j] + a[i, 3] * b[3, j];
-				}
-			}
-			return r;
-		}
-
-		public Vector3 MultiplyPoint(Vector3 v)
-		{
-			float x = m00 * v.x + m01 * v.y + m02 * v.z + m03;
-			float y = m10 * v.x + m11 * v.y + m12 * v.z + m13;
-			float z = m20 * v.x + m21 * v.y + m22 * v.z + m23;
-			float w = m30 * v.x + m31 * v.y + m32 * v.z + m33;
-			return new Vector3(x / w, y / w, z / w);
-		}
-
-		public Vector3 MultiplyPoint3x4(Vector3 v)
-		{
-			return new Vector3(
-				m00 * v.x + m01 * v.y + m02 * v.z + m03,
-				m10 * v.x + m11 * v.y + m12 * v.z + m13,
-				m20 * v.x + m21 * v.y + m22 * v.z + m23);
-		}
-
-		public Matrix4x4 inverse
-		{
-			get
-			{
-				// Gauss-Jordan elimination with partial pivoting.
-				double[,] a = new double[4, 8];
-				for (int i = 0; i < 4; i++)
-				{
-					for (int j = 0; j < 4; j++)
-					{
-						a[i, j] = this[i, j];
-					}
-					a[i, i + 4] = 1.0;
-				}
-				for (int c = 0; c < 4; c++)
-				{
-					int p = c;
-					for (int r = c + 1; r < 4; r++)
-					{
-						if (Math.Abs(a[r, c]) > Math.Abs(a[p, c]))
-						{
-							p = r;
-						}
-					}
-					if (Math.Abs(a[p, c]) < 1e-12)
-					{
-						return zero;
-					}
-					for (int j = 0; j < 8; j++)
-					{
-						double t = a[c, j]; a[c, j] = a[p, j]; a[p, j] = t;
-					}
-					double d = a[c, c];
-					for (int j = 0; j < 8; j++)
-					{
-						a[c, j] /= d;
-					}
-					for (int r = 0; r < 4; r++)
-					{
-						if (r != c && a[r, c] != 0.0)
-						{
-							double f = a[r, c];
-							for (int j = 0; j < 8; j++)
-							{
-								a[r, j] -= f * a[c, j];
-							}
-						}
-					}
-				}
-				Matrix4x4 m = new Matrix4x4();
-				for (int i = 0; i < 4; i++)
-				{
-					for (int j = 0; j < 4; j++)
-					{
-						m[i, j] = (float)a[i, j + 4];
-					}
-				}
-				return m;
-			}
 		}
 	}
 }

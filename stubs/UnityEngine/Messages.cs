@@ -41,11 +41,6 @@ namespace UnityEngine
 			return found;
 		}
 
-		internal static bool Has(MonoBehaviour mb, string name)
-		{
-			return Find(mb.GetType(), name).Length > 0;
-		}
-
 		/// <summary>Calls a message with no argument; false when the script has no such method.</summary>
 		internal static bool Call(MonoBehaviour mb, string name)
 		{

@@ -1,9 +1,8 @@
-// Part of the Unity engine stand-in (no Unity type of its own): Unity's OnMouseDown/OnMouseDrag/OnMouseUp
-// messages, sent in the frame loop before Update. In the frame mouse button 0 goes down, the collider under
-// Input.mousePosition (ray from the highest-depth enabled camera whose screen rect holds the pointer,
-// against its culling mask) gets OnMouseDown and becomes the mouse object; each later frame the button
-// stays held, it gets OnMouseDrag (also off the collider); when the button goes up, OnMouseUp, and
-// OnMouseUpAsButton if the pointer is still over it.
+// Part of the Unity engine stand-in (no Unity type of its own): Unity's OnMouseDrag message (the only mouse
+// message the scripts handle), sent in the frame loop before Update. In the frame mouse button 0 goes down,
+// the collider under Input.mousePosition (ray from the highest-depth enabled camera whose screen rect holds
+// the pointer, against its culling mask) becomes the mouse object; each later frame the button stays held,
+// it gets OnMouseDrag (also off the collider).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -17,30 +16,10 @@ namespace UnityEngine
 			if (Input.GetMouseButtonDown(0))
 			{
 				s_mouseObject = PickUnderMouse();
-				Tell("OnMouseDown");
 			}
-			else if (Input.GetMouseButton(0))
+			else if (Input.GetMouseButton(0) && s_mouseObject != null)
 			{
-				Tell("OnMouseDrag");
-			}
-			if (Input.GetMouseButtonUp(0) && s_mouseObject != null)
-			{
-				GameObject down = s_mouseObject;
-				Tell("OnMouseUp");
-				if (PickUnderMouse() == down)
-				{
-					s_mouseObject = down;
-					Tell("OnMouseUpAsButton");
-				}
-				s_mouseObject = null;
-			}
-		}
-
-		private static void Tell(string message)
-		{
-			if (s_mouseObject != null)
-			{
-				s_mouseObject.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+				s_mouseObject.SendMessage("OnMouseDrag", SendMessageOptions.DontRequireReceiver);
 			}
 		}
 

@@ -51,16 +51,6 @@ namespace UnityEngine
 			return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 		}
 
-		internal Object CloneAsset()
-		{
-			return (Object)MemberwiseClone();
-		}
-
-		public override string ToString()
-		{
-			return (name ?? "") + " (" + GetType().FullName + ")";
-		}
-
 		public static Object Instantiate(Object original)
 		{
 			return Scene.Instantiate(original, null, null);

@@ -1,7 +1,7 @@
 // Stand-in for Unity's UnityEngine.Physics: layer collision pairs (IgnoreLayerCollision), raycasts against
 // the colliders of active objects, and trigger messages: after each fixed step, a collider pair of which
 // one is a trigger and one has a Rigidbody, whose layers collide and whose world bounds overlap, gets
-// OnTriggerEnter(other) when it starts to overlap, OnTriggerStay while it does, OnTriggerExit when it stops.
+// OnTriggerEnter(other) when it starts to overlap (the scripts handle no other trigger message).
 using System;
 using System.Collections.Generic;
 
@@ -11,26 +11,17 @@ namespace UnityEngine
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
 		private static readonly bool[,] s_ignore = new bool[32, 32];
-		private static readonly HashSet<(Collider, Collider)> s_touching = new HashSet<(Collider, Collider)>(PairComparer.Instance);
+		private static readonly HashSet<(Collider, Collider)> s_touching = new HashSet<(Collider, Collider)>();
 
 		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
 		{
 			if (layer1 < 0 || layer1 > 31 || layer2 < 0 || layer2 > 31)
 			{
-				Debug.LogError("layer numbers must be between 0 and 31");
+				Debug.LogError("IgnoreLayerCollision: layer " + layer1 + " or " + layer2 + " is not 0..31");
 				return;
 			}
 			s_ignore[layer1, layer2] = ignore;
 			s_ignore[layer2, layer1] = ignore;
-		}
-
-		public static bool GetIgnoreLayerCollision(int layer1, int layer2)
-		{
-			if (layer1 < 0 || layer1 > 31 || layer2 < 0 || layer2 > 31)
-			{
-				return false;
-			}
-			return s_ignore[layer1, layer2];
 		}
 
 		private static List<Collider> ActiveColliders()
@@ -38,11 +29,7 @@ namespace UnityEngine
 			List<Collider> list = new List<Collider>();
 			foreach (Object o in Scene.FindAll(typeof(Collider)))
 			{
-				Collider c = (Collider)o;
-				if (c.enabled)
-				{
-					list.Add(c);
-				}
+				list.Add((Collider)o);
 			}
 			return list;
 		}
@@ -61,17 +48,17 @@ namespace UnityEngine
 				if (t >= 0f && t <= maxDistance && (!hit || t < hitInfo.distance))
 				{
 					hit = true;
-					hitInfo = new RaycastHit { collider = c, distance = t, point = ray.GetPoint(t) };
+					hitInfo = new RaycastHit { collider = c, distance = t };
 				}
 			}
 			return hit;
 		}
 
-		/// <summary>After a fixed step: trigger messages for the pairs that start, keep or stop overlapping.</summary>
+		/// <summary>After a fixed step: OnTriggerEnter for the pairs that start to overlap.</summary>
 		internal static void Step()
 		{
 			List<Collider> all = ActiveColliders();
-			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>(PairComparer.Instance);
+			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < all.Count; i++)
 			{
 				for (int j = i + 1; j < all.Count; j++)
@@ -95,14 +82,9 @@ namespace UnityEngine
 			}
 			foreach ((Collider a, Collider b) in now)
 			{
-				string message = s_touching.Contains((a, b)) ? "OnTriggerStay" : "OnTriggerEnter";
-				Tell(a, b, message);
-			}
-			foreach ((Collider a, Collider b) in new List<(Collider, Collider)>(s_touching))
-			{
-				if (!now.Contains((a, b)) && Object.IsAlive(a) && Object.IsAlive(b))
+				if (!s_touching.Contains((a, b)))
 				{
-					Tell(a, b, "OnTriggerExit");
+					Tell(a, b, "OnTriggerEnter");
 				}
 			}
 			s_touching.Clear();
@@ -118,22 +100,6 @@ namespace UnityEngine
 			if (Object.IsAlive(a) && Object.IsAlive(b))
 			{
 				b.gameObject.SendMessage(message, a, SendMessageOptions.DontRequireReceiver);
-			}
-		}
-
-		/// <summary>Collider pairs compared by reference (Object.Equals treats destroyed objects as null).</summary>
-		private sealed class PairComparer : IEqualityComparer<(Collider, Collider)>
-		{
-			internal static readonly PairComparer Instance = new PairComparer();
-
-			public bool Equals((Collider, Collider) x, (Collider, Collider) y)
-			{
-				return ReferenceEquals(x.Item1, y.Item1) && ReferenceEquals(x.Item2, y.Item2);
-			}
-
-			public int GetHashCode((Collider, Collider) p)
-			{
-				return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(p.Item1) * 31 + System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(p.Item2);
 			}
 		}
 

@@ -9,19 +9,12 @@ namespace UnityEngine
 		private static readonly Dictionary<string, object> s_values = new Dictionary<string, object>();
 
 		public static void SetInt(string key, int value) { s_values[key] = value; }
-		public static void SetFloat(string key, float value) { s_values[key] = value; }
 		public static void SetString(string key, string value) { s_values[key] = value; }
 
 		public static int GetInt(string key, int defaultValue = 0)
 		{
 			object v;
 			return s_values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
-		}
-
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			object v;
-			return s_values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
 		}
 
 		public static string GetString(string key, string defaultValue = "")
@@ -35,18 +28,9 @@ namespace UnityEngine
 			return s_values.ContainsKey(key);
 		}
 
-		public static void DeleteKey(string key)
-		{
-			s_values.Remove(key);
-		}
-
 		public static void DeleteAll()
 		{
 			s_values.Clear();
-		}
-
-		public static void Save()
-		{
 		}
 	}
 }

@@ -1,10 +1,10 @@
 // Stand-in for Unity's UnityEngine.Resources. Prefabs and other engine assets are not part of the repo:
-// - a GameObject load gives a blank prefab named after the path's last part, carrying the script of that
-//   class name when a loaded assembly has one (global namespace); the prefab is not in the scene, so its
-//   scripts get no message until Instantiate puts a copy there; loads of one path give the same prefab;
-// - a TextAsset load (or an untyped load of a path that has such a file) reads Resources/<path> beside the build (no extension, .txt, .xml, .csv, .json,
-//   .bytes), else null;
-// - Texture/Texture2D/AudioClip/Font/Material/AnimationClip loads give a blank placeholder of that name.
+// - a GameObject (or untyped) load gives a blank prefab named after the path's last part, carrying the
+//   script of that class name when a loaded assembly has one (global namespace); the prefab is not in the
+//   scene, so its scripts get no message until Instantiate puts a copy there; loads of one path give the
+//   same prefab;
+// - a TextAsset load reads Resources/<path> beside the build (.txt, .xml, .csv, .json), else null;
+// - Texture/Texture2D/AudioClip/Font/AnimationClip loads give a blank placeholder of that name.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,7 +14,7 @@ namespace UnityEngine
 {
 	public static class Resources
 	{
-		private static readonly string[] s_textExtensions = { "", ".txt", ".xml", ".csv", ".json", ".bytes" };
+		private static readonly string[] s_textExtensions = { ".txt", ".xml", ".csv", ".json" };
 		private static readonly Dictionary<string, Object> s_loaded = new Dictionary<string, Object>();
 
 		public static Object Load(string path)
@@ -55,22 +55,9 @@ namespace UnityEngine
 				string text = ReadText(path);
 				return text == null ? null : new TextAsset(text) { name = name };
 			}
-			if (type == typeof(Object))
-			{
-				string text = ReadText(path);
-				if (text != null)
-				{
-					return new TextAsset(text) { name = name };
-				}
-			}
 			if (type == typeof(GameObject) || type == typeof(Object))
 			{
 				return MakePrefab(name);
-			}
-			if (typeof(Component).IsAssignableFrom(type))
-			{
-				GameObject prefab = MakePrefab(name);
-				return prefab.GetComponent(type);
 			}
 			if (type == typeof(Texture))
 			{
@@ -137,10 +124,6 @@ namespace UnityEngine
 				s_scripts[name] = found;
 			}
 			return found;
-		}
-
-		public static void UnloadUnusedAssets()
-		{
 		}
 
 		internal static void Reset()

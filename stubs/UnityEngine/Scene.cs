@@ -127,11 +127,6 @@ namespace UnityEngine
 
 		internal static Component AddComponent(GameObject go, Type type)
 		{
-			if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.ContainsGenericParameters)
-			{
-				Debug.LogError("AddComponent asking for invalid type " + (type == null ? "null" : type.Name));
-				return null;
-			}
 			if (type == typeof(Transform))
 			{
 				return go.m_transform;
@@ -175,39 +170,12 @@ namespace UnityEngine
 			return child.m_transform;
 		}
 
-		/// <summary>GameObject.Find miss: the root (and children, for a path) made blank.</summary>
-		internal static GameObject MakeBlankPath(string path)
+		/// <summary>GameObject.Find miss: a blank root object of that name.</summary>
+		internal static GameObject MakeBlankRoot(string name)
 		{
-			string[] parts = path.Trim('/').Split('/');
-			Transform t = null;
-			foreach (GameObject g in Objects)
-			{
-				if (g.m_transform.m_parent == null && g.name == parts[0] && !g.m_destroyed && g.activeInHierarchy)
-				{
-					t = g.m_transform;
-					break;
-				}
-			}
-			if (t == null)
-			{
-				GameObject root = MakeBlank(parts[0]);
-				Enter(root);
-				t = root.m_transform;
-			}
-			for (int i = 1; i < parts.Length; i++)
-			{
-				Transform next = null;
-				foreach (Transform child in t.m_children)
-				{
-					if (child.m_gameObject.name == parts[i])
-					{
-						next = child;
-						break;
-					}
-				}
-				t = next ?? MakeBlankChild(t, parts[i]);
-			}
-			return t.m_gameObject;
+			GameObject root = MakeBlank(name);
+			Enter(root);
+			return root;
 		}
 
 		private static readonly Assembly s_standIns = typeof(Object).Assembly;
@@ -310,31 +278,11 @@ namespace UnityEngine
 
 		internal static GameObject FindByName(string name)
 		{
-			bool rootOnly = name.StartsWith("/");
-			string[] parts = name.Trim('/').Split('/');
-			foreach (GameObject g in Objects.ToArray())
+			foreach (GameObject g in Objects)
 			{
-				if (g.m_destroyed || g.name != parts[0] || !g.activeInHierarchy || (rootOnly && g.m_transform.m_parent != null))
+				if (!g.m_destroyed && g.name == name && g.activeInHierarchy)
 				{
-					continue;
-				}
-				Transform t = g.m_transform;
-				for (int i = 1; i < parts.Length && t != null; i++)
-				{
-					Transform next = null;
-					foreach (Transform child in t.m_children)
-					{
-						if (child.m_gameObject.name == parts[i] && child.m_gameObject.m_activeSelf)
-						{
-							next = child;
-							break;
-						}
-					}
-					t = next;
-				}
-				if (t != null)
-				{
-					return t.m_gameObject;
+					return g;
 				}
 			}
 			return null;
@@ -369,20 +317,11 @@ namespace UnityEngine
 
 		internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
 		{
-			if (!Object.IsAlive(original))
-			{
-				throw new ArgumentException("The Object you want to instantiate is null.");
-			}
+			// The scripts instantiate prefabs and objects only (GameObjects).
 			GameObject source = original as GameObject;
-			if (source == null && original is Component comp)
+			if (!Object.IsAlive(source))
 			{
-				source = comp.m_gameObject;
-			}
-			if (source == null)
-			{
-				Object asset = original.CloneAsset();
-				asset.m_name = original.m_name + "(Clone)";
-				return asset;
+				throw new ArgumentException("Instantiate: the original is not a live GameObject");
 			}
 
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
@@ -411,7 +350,7 @@ namespace UnityEngine
 				}
 			}
 			Enter(copy);
-			return original is GameObject ? (Object)copy : map[original];
+			return copy;
 		}
 
 		private static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map, List<Component> sources)

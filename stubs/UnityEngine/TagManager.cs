@@ -1,6 +1,6 @@
 // Part of the Unity engine stand-in (Unity's own settings file, no Unity type): reads the tags and the 32
 // layer names from ProjectSettings/TagManager.asset beside the build, as Unity writes it (YAML, "tags:" and
-// "layers:" lists). Unity's built-in tags are always defined.
+// "layers:" lists). The built-in tags the code names (Untagged, MainCamera) are always defined.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,7 +9,7 @@ namespace UnityEngine
 {
 	internal static class TagManager
 	{
-		private static readonly string[] s_builtinTags = { "Untagged", "Respawn", "Finish", "EditorOnly", "MainCamera", "Player", "GameController" };
+		private static readonly string[] s_builtinTags = { "Untagged", "MainCamera" };
 		private static List<string> s_tags;
 		private static List<string> s_layers;
 
@@ -62,19 +62,11 @@ namespace UnityEngine
 			}
 			else
 			{
-				Debug.LogWarning("ProjectSettings/TagManager.asset not found beside the build: only built-in tags and layers");
+				Debug.LogWarning("ProjectSettings/TagManager.asset not found beside the build: only built-in tags, no layer names");
 			}
 			while (layers.Count < 32)
 			{
 				layers.Add("");
-			}
-			string[] builtinLayers = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-			for (int i = 0; i < builtinLayers.Length; i++)
-			{
-				if (layers[i].Length == 0)
-				{
-					layers[i] = builtinLayers[i];
-				}
 			}
 			s_layers = layers;
 			s_tags = tags;

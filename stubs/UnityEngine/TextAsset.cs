@@ -1,16 +1,10 @@
 // Stand-in for Unity's UnityEngine.TextAsset: the text of a data file (Resources.Load reads it from
 // Resources/ beside the build).
-using System.Text;
-
 namespace UnityEngine
 {
 	public class TextAsset : Object
 	{
 		private readonly string m_text;
-
-		public TextAsset() : this("")
-		{
-		}
 
 		public TextAsset(string text)
 		{
@@ -20,11 +14,6 @@ namespace UnityEngine
 		public string text
 		{
 			get { return m_text; }
-		}
-
-		public override string ToString()
-		{
-			return m_text;
 		}
 	}
 }

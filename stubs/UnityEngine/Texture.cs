@@ -1,5 +1,5 @@
-// Stand-ins for Unity's UnityEngine.Texture and Texture2D: images (blank placeholders; Texture2D keeps
-// its pixels so SetPixel/GetPixel work).
+// Stand-ins for Unity's UnityEngine.Texture and Texture2D: images (blank placeholders of a size; nothing
+// is drawn, so SetPixel keeps nothing).
 namespace UnityEngine
 {
 	public class Texture : Object
@@ -10,8 +10,6 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		private Color[] m_pixels;
-
 		public Texture2D()
 		{
 		}
@@ -20,15 +18,10 @@ namespace UnityEngine
 		{
 			this.width = width;
 			this.height = height;
-			m_pixels = new Color[width * height];
 		}
 
 		public void SetPixel(int x, int y, Color color)
 		{
-			if (m_pixels != null && x >= 0 && y >= 0 && x < width && y < height)
-			{
-				m_pixels[y * width + x] = color;
-			}
 		}
 	}
 }

@@ -5,7 +5,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		// Clocks accumulate in double, so that N frames of 1/N seconds add up to one second.
-		internal static double s_time, s_unscaledTime, s_realtime, s_fixedTime;
+		internal static double s_time, s_realtime, s_fixedTime;
 		internal static float s_deltaTime, s_unscaledDeltaTime;
 		internal static int s_frameCount;
 		internal static bool s_inFixedStep;
@@ -30,21 +30,13 @@ namespace UnityEngine
 		public static float fixedDeltaTime
 		{
 			get { return s_fixedDeltaTime; }
-			set { s_fixedDeltaTime = value > 0.0001f ? value : 0.0001f; }
+			set { s_fixedDeltaTime = value; }
 		}
 
 		public static float timeScale
 		{
 			get { return s_timeScale; }
-			set
-			{
-				if (value < 0f || value > 100f)
-				{
-					Debug.LogError("Time.timeScale is out of range. When your game is paused please make sure that the game time is between 0 and 100.");
-					return;
-				}
-				s_timeScale = value;
-			}
+			set { s_timeScale = value; }
 		}
 
 		public static float realtimeSinceStartup
@@ -59,7 +51,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			s_time = s_unscaledTime = s_realtime = s_fixedTime = 0.0;
+			s_time = s_realtime = s_fixedTime = 0.0;
 			s_deltaTime = s_unscaledDeltaTime = 0f;
 			s_frameCount = 0;
 			s_inFixedStep = false;
