@@ -38,9 +38,7 @@ public static class CFunc
 	/// </summary>
 	public static void Loading(bool bShow)
 	{
-		Transform mark = GetUIRoot().transform.FindChild("Loading");
-		if (mark)
-			mark.gameObject.SetActive(bShow);
+		GetUIRoot().transform.FindChild("Loading").gameObject.SetActive(bShow);
 	}
 
 	/// <summary>
@@ -149,12 +147,11 @@ public static class CFunc
 	}
 
 	/// <summary>
-	/// A count-down as a clock: "mm:ss", or "h:mm:ss" from an hour up; below zero reads as zero.
-	/// type 0 is the clock form, the only one asked for.
+	/// A count-down as a clock: "mm:ss", or "h:mm:ss" from an hour up. type 0 is the clock form,
+	/// the only one asked for.
 	/// </summary>
 	public static string SecToFullTime(int sec, int type)
 	{
-		sec = Math.Max(sec, 0);
 		int h = sec / 3600;
 		int m = sec % 3600 / 60;
 		int s = sec % 60;
@@ -168,7 +165,6 @@ public static class CFunc
 	/// </summary>
 	public static string SecToFullTime4(int sec)
 	{
-		sec = Math.Max(sec, 0);
 		return string.Format("{0}d {1:00}:{2:00}:{3:00}", sec / 86400, sec % 86400 / 3600, sec % 3600 / 60, sec % 60);
 	}
 
@@ -284,8 +280,7 @@ public static class CFunc
 	/// </summary>
 	public static bool IsUITouch(Vector3 screenPos)
 	{
-		Camera cam = GetUICamera();
-		return cam != null && cam.pixelRect.Contains(screenPos);
+		return GetUICamera().pixelRect.Contains(screenPos);
 	}
 
 	/// <summary>
@@ -293,11 +288,7 @@ public static class CFunc
 	/// </summary>
 	public static bool GetUIPickObject(Vector3 screenPos, out RaycastHit hit)
 	{
-		hit = new RaycastHit();
-		Camera cam = GetUICamera();
-		if (cam == null)
-			return false;
-		return Physics.Raycast(cam.ScreenPointToRay(screenPos), out hit, Mathf.Infinity, 1 << GetUIRoot().layer);
+		return Physics.Raycast(GetUICamera().ScreenPointToRay(screenPos), out hit, Mathf.Infinity, 1 << GetUIRoot().layer);
 	}
 
 	static GameObject GetUIRoot()

@@ -71,15 +71,11 @@ public class HUD : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Marks the fight zone as fought on the mini zone map; a zone past the map's sprites is not
-	/// drawn.
+	/// Marks the fight zone as fought on the mini zone map.
 	/// </summary>
 	public void MiniZoneEnd(int nZone)
 	{
-		if (nZone >= 0 && nZone < MiniZones.Length)
-		{
-			MiniZones[nZone].spriteName = "minizone_end";
-		}
+		MiniZones[nZone].spriteName = "minizone_end";
 	}
 
 	/// <summary>
@@ -91,7 +87,7 @@ public class HUD : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A button of the top bar by name ("goldbtn", "ohoobtn", "apbtn", "cardbtn").
+	/// A button of the top bar by name ("goldbtn", "ohoobtn", "apbtn").
 	/// </summary>
 	public GameObject GetTopHUD(string szName)
 	{

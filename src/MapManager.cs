@@ -16,9 +16,6 @@ public class MapManager : MonoBehaviour
 	public string CurrentMapName;
 	public bool IsBossMap;
 
-	// The battle trigger that started the current battle.
-	GameObject battleTrigger;
-
 	public void Initialize()
 	{
 		NowFightZoneIndx = 0;
@@ -26,34 +23,28 @@ public class MapManager : MonoBehaviour
 		strNowground = string.Empty;
 		CurrentMapName = string.Empty;
 		IsBossMap = false;
-		battleTrigger = null;
 	}
 
 	public void Delete()
 	{
-		battleTrigger = null;
 	}
 
 	/// <summary>
-	/// Sets up the enemies of fight zone zoneIndex: they become active. A zone past the last one
-	/// does nothing.
+	/// Sets up the enemies of fight zone zoneIndex: they become active.
 	/// </summary>
 	public void EnemyMonsterSetting(int zoneIndex)
 	{
 		Transform ground = GameObject.Find(CurrentMapName).transform;
-		if (zoneIndex < 0 || zoneIndex >= ground.childCount)
-			return;
 		foreach (Body b in ground.GetChild(zoneIndex).GetComponentsInChildren<Body>(true))
 			b.gameObject.SetActive(true);
 	}
 
 	/// <summary>
-	/// Keeps the trigger that started the battle and switches it off, so the party standing in it
-	/// does not start the same battle again.
+	/// Switches off the trigger that started the battle, so the party standing in it does not start
+	/// the same battle again.
 	/// </summary>
 	public void SettingBattleTrigger(GameObject trigger)
 	{
-		battleTrigger = trigger;
-		battleTrigger.SetActive(false);
+		trigger.SetActive(false);
 	}
 }

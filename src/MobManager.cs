@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// The mobs of a battle. The party is the Body objects under the PNode, in slot order. A fight
 /// zone is the parent of its BattleTrigger and its enemies are the active Body objects under it;
-/// a boss is a mob of index 10000 or more, the range the game keeps for bosses.
+/// a boss is a mob of index 10000 or more.
 /// </summary>
 public class MobManager : MonoBehaviour
 {
@@ -56,8 +56,7 @@ public class MobManager : MonoBehaviour
 		enemies.Clear();
 		foreach (Body b in ZoneEnemies(triggerName))
 		{
-			if (b.GetComponent<Rigidbody>() == null)
-				b.gameObject.AddComponent<Rigidbody>();
+			b.gameObject.AddComponent<Rigidbody>();
 			b.AnimCtrl.PlayOrder(EUtil.EOrderType.Move);
 			enemies.Add(b);
 		}
@@ -128,9 +127,6 @@ public class MobManager : MonoBehaviour
 	// The active enemies of the zone that holds the trigger.
 	Body[] ZoneEnemies(string triggerName)
 	{
-		GameObject trigger = GameObject.Find(triggerName);
-		if (trigger == null || trigger.transform.parent == null)
-			return new Body[0];
-		return trigger.transform.parent.GetComponentsInChildren<Body>();
+		return GameObject.Find(triggerName).transform.parent.GetComponentsInChildren<Body>();
 	}
 }

@@ -15,8 +15,6 @@ public static class PlatformUtil
 		PlayerPrefs.DeleteAll();
 
 		DirectoryInfo dir = new DirectoryInfo(Application.persistentDataPath);
-		if (!dir.Exists)
-			return;
 		foreach (FileInfo file in dir.GetFiles())
 			file.Delete();
 		foreach (DirectoryInfo sub in dir.GetDirectories())

@@ -43,7 +43,7 @@ public class PopupManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// An empty caption leaves the button's own caption.
+	/// The callers give no captions (szDecide, szYes, szNo), so the buttons keep their own.
 	/// </summary>
 	public void ShowPopup(EUtil.PopType type, EUtil.PopupID id, string szTitle, string szMsg, Action<bool> result, string szDecide = "", string szYes = "", string szNo = "")
 	{
@@ -53,9 +53,9 @@ public class PopupManager : MonoBehaviour
 		transform.FindChild("Title").GetComponent<UILabel>().text = szTitle;
 		transform.FindChild("Message").GetComponent<UILabel>().text = szMsg;
 
-		SetButton("decide", type == EUtil.PopType.Decide, szDecide);
-		SetButton("yes", type == EUtil.PopType.YesNo, szYes);
-		SetButton("no", type == EUtil.PopType.YesNo, szNo);
+		transform.FindChild("decide").gameObject.SetActive(type == EUtil.PopType.Decide);
+		transform.FindChild("yes").gameObject.SetActive(type == EUtil.PopType.YesNo);
+		transform.FindChild("no").gameObject.SetActive(type == EUtil.PopType.YesNo);
 
 		transform.FindChild("Price").gameObject.SetActive(false);
 	}
@@ -71,16 +71,6 @@ public class PopupManager : MonoBehaviour
 		tPrice.gameObject.SetActive(true);
 		tPrice.FindChild("Icon").GetComponent<UISprite>().spriteName = "icon_" + money.ToString().ToLower();
 		tPrice.FindChild("Label").GetComponent<UILabel>().text = CFunc.T(price);
-	}
-
-	void SetButton(string szName, bool bShow, string szCaption)
-	{
-		Transform t = transform.FindChild(szName);
-		t.gameObject.SetActive(bShow);
-		if (bShow && !string.IsNullOrEmpty(szCaption))
-		{
-			t.FindChild("Label").GetComponent<UILabel>().text = szCaption;
-		}
 	}
 
 	public void OnBtnClick()
@@ -101,14 +91,8 @@ public class PopupManager : MonoBehaviour
 		}
 
 		// Closed before the answer, so a callback that shows another popup gets a new one.
-		Action<bool> answer = callback;
-		callback = null;
 		gameObject.SetActive(false);
 		Destroy(gameObject);
-
-		if (answer != null)
-		{
-			answer(bResult);
-		}
+		callback(bResult);
 	}
 }

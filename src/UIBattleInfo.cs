@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The battle information panel, opened from the HUD's battle-info button; ZoneSetting closes it
-/// while the party runs.
+/// The battle information panel; ZoneSetting closes it while the party runs.
 /// </summary>
 public class UIBattleInfo : MonoBehaviour
 {
@@ -51,28 +50,15 @@ public class UIBattleInfo : MonoBehaviour
 		}
 		else
 		{
-			Close();
-		}
-	}
-
-	static void Close()
-	{
-		UIBattleInfo inst = s_inst;
-		if (inst)
-		{
-			if (inst.gameObject.activeSelf)
+			UIBattleInfo inst = s_inst;
+			if (inst)
 			{
-				inst.gameObject.SetActive(false);
+				if (inst.gameObject.activeSelf)
+				{
+					inst.gameObject.SetActive(false);
+				}
+				Destroy(inst.gameObject);
 			}
-			Destroy(inst.gameObject);
-		}
-	}
-
-	public void OnBtnClick()
-	{
-		if (UIButton.current.name.Equals("close"))
-		{
-			Close();
 		}
 	}
 }

@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Tells the user that the server ended the session and why (Text_KickOut_&lt;reason&gt;);
-/// "decide" quits the application.
+/// Tells the user that the server ended the session and why (Text_KickOut_&lt;reason&gt;).
 /// </summary>
 public class UIKickPopup : MonoBehaviour
 {
@@ -44,29 +43,15 @@ public class UIKickPopup : MonoBehaviour
 		}
 		else
 		{
-			Close();
-		}
-	}
-
-	static void Close()
-	{
-		UIKickPopup inst = s_inst;
-		if (inst)
-		{
-			if (inst.gameObject.activeSelf)
+			UIKickPopup inst = s_inst;
+			if (inst)
 			{
-				inst.gameObject.SetActive(false);
+				if (inst.gameObject.activeSelf)
+				{
+					inst.gameObject.SetActive(false);
+				}
+				Destroy(inst.gameObject);
 			}
-			Destroy(inst.gameObject);
-		}
-	}
-
-	public void OnBtnClick()
-	{
-		if (UIButton.current.name.Equals("decide"))
-		{
-			Close();
-			Application.Quit();
 		}
 	}
 }

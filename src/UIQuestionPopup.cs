@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The help page of a screen (its HelpBtn); "close" closes it.
+/// The help page of a screen (its HelpBtn).
 /// </summary>
 public class UIQuestionPopup : MonoBehaviour
 {
@@ -41,28 +41,15 @@ public class UIQuestionPopup : MonoBehaviour
 		}
 		else
 		{
-			Close();
-		}
-	}
-
-	static void Close()
-	{
-		UIQuestionPopup inst = s_inst;
-		if (inst)
-		{
-			if (inst.gameObject.activeSelf)
+			UIQuestionPopup inst = s_inst;
+			if (inst)
 			{
-				inst.gameObject.SetActive(false);
+				if (inst.gameObject.activeSelf)
+				{
+					inst.gameObject.SetActive(false);
+				}
+				Destroy(inst.gameObject);
 			}
-			Destroy(inst.gameObject);
-		}
-	}
-
-	public void OnBtnClick()
-	{
-		if (UIButton.current.name.Equals("close"))
-		{
-			Close();
 		}
 	}
 }

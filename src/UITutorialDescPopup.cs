@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A tip beside a screen's tip button: the text of tip N is Text_TutorialDesc_N. "close" closes
-/// it.
+/// A tip beside a screen's tip button: the text of tip N is Text_TutorialDesc_N.
 /// </summary>
 public class UITutorialDescPopup : MonoBehaviour
 {
@@ -49,7 +48,15 @@ public class UITutorialDescPopup : MonoBehaviour
 		}
 		else
 		{
-			Close();
+			UITutorialDescPopup inst = s_inst;
+			if (inst)
+			{
+				if (inst.gameObject.activeSelf)
+				{
+					inst.gameObject.SetActive(false);
+				}
+				Destroy(inst.gameObject);
+			}
 		}
 	}
 
@@ -64,26 +71,5 @@ public class UITutorialDescPopup : MonoBehaviour
 		v.y += y;
 		v.z = -200.0f;
 		transform.localPosition = v;
-	}
-
-	static void Close()
-	{
-		UITutorialDescPopup inst = s_inst;
-		if (inst)
-		{
-			if (inst.gameObject.activeSelf)
-			{
-				inst.gameObject.SetActive(false);
-			}
-			Destroy(inst.gameObject);
-		}
-	}
-
-	public void OnBtnClick()
-	{
-		if (UIButton.current.name.Equals("close"))
-		{
-			Close();
-		}
 	}
 }

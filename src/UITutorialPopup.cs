@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Explains a part of the game that the user meets for the first time; "decide" closes it.
+/// Explains a part of the game that the user meets for the first time.
 /// </summary>
 public class UITutorialPopup : MonoBehaviour
 {
@@ -45,28 +45,15 @@ public class UITutorialPopup : MonoBehaviour
 		}
 		else
 		{
-			Close();
-		}
-	}
-
-	static void Close()
-	{
-		UITutorialPopup inst = s_inst;
-		if (inst)
-		{
-			if (inst.gameObject.activeSelf)
+			UITutorialPopup inst = s_inst;
+			if (inst)
 			{
-				inst.gameObject.SetActive(false);
+				if (inst.gameObject.activeSelf)
+				{
+					inst.gameObject.SetActive(false);
+				}
+				Destroy(inst.gameObject);
 			}
-			Destroy(inst.gameObject);
-		}
-	}
-
-	public void OnBtnClick()
-	{
-		if (UIButton.current.name.Equals("decide"))
-		{
-			Close();
 		}
 	}
 }

@@ -1,10 +1,9 @@
 namespace EUtil
 {
     /// <summary>
-    /// Sprite identifiers. Only named by an alias in Managers.cs; no value is used yet.
+    /// Sprite identifiers. Only named by an alias in Managers.cs; no value is used.
     /// </summary>
     public enum SpriteID
     {
-        None = 0
     }
 }

@@ -101,6 +101,9 @@ public class StartTests : IDisposable
 		Click(quit, "yes");
 		Assert.True(Engine.QuitRequested);
 
+		Engine.Focus(false);
+		Assert.False(CFunc.isfocus);
+
 		// a pause outside the village freezes time; the resume restores the saved scale and asks for action time
 		Engine.Level("Dungeon");
 		Time.timeScale = 2f;
@@ -121,6 +124,22 @@ public class StartTests : IDisposable
 		Assert.Equal("Tip_0", LangData.Get("Tip_0"));
 		Assert.Null(DData.Words);
 		Engine.Run(1);
+	}
+
+	[Fact]
+	public void WebLoadHandsTheTextToTheTableOfItsType()
+	{
+		Managers m = SingletonMono<Managers>.I;
+		GameServer.I.Tables["SkillTable"] = "<Table><Row><Index>Index</Index><AttackType>AttackType</AttackType><SkillName>SkillName</SkillName><SkillContent>SkillContent</SkillContent></Row>"
+			+ "<Row><Index>7</Index><AttackType>1</AttackType><SkillName>Skill_7</SkillName><SkillContent>Desc_7</SkillContent></Row></Table>";
+		m.Loader.WebLoad(EUtil.DataType.Skill, "SkillTable", EUtil.FileData.force, 0);
+		m.Loader.WebLoad(EUtil.DataType.Skill, "NoSuchTable", EUtil.FileData.force, 0);
+		Engine.Run(1);
+
+		SkillData.Delete();
+		Assert.Equal("Skill_7", SkillData.I.GetSkill(7).Value.SkillName);
+		SkillData.Delete();
+		Assert.Equal(EUtil.PopupID.NetworkError, Find<PopupManager>().ID);
 	}
 
 	[Fact]
