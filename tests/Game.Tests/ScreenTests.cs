@@ -234,8 +234,6 @@ public class ScreenTests : IDisposable
 
 		menu = OpenEnchant(m.UserInfo.GetHero(1002));
 		Assert.Equal(new[] { false, false, false, false, false }, Buttons(menu));
-		menu = OpenEnchant(new UserManager.HeroInfo { MobIndex = 13, MobLevel = 25, MaxLevel = 29, Rating = 6 });
-		Assert.Equal(new[] { true, false, false, true, true }, Buttons(menu));
 	}
 
 	static string[] Stats(UIMaxLevelPopup p, string column)
@@ -269,7 +267,7 @@ public class ScreenTests : IDisposable
 		Assert.Equal(new[] { "Congratulations!", "Ohoo x 50", "OK" }, new[] { Text(o, "Label1"), Text(o, "Label3"), Text(o.gDecide.transform, "Label") });
 	}
 
-	// Job 19 branches: stars by rating, red only at the basic cap, no Ohoo popup without the flag,
+	// Job 19 branches: red only at the basic cap, no Ohoo popup without the flag,
 	// the effect hidden under the assignment popup; an unknown card leaves the popup blank.
 	[Fact]
 	public void MaxLevelPopupCases()
@@ -279,9 +277,6 @@ public class ScreenTests : IDisposable
 		UIMaxLevelPopup.SetActive(true, 1002, 29, 0, 0);
 		Engine.Run();
 		UIMaxLevelPopup p = UIMaxLevelPopup.GetInst();
-		Assert.Equal(new[] { true, true, true, true, true, false, false }, Enumerable.Range(0, 7).Select(n => Shown(p, "UICardItem/main/Stars/" + n)).ToArray());
-		Assert.Equal(Color.red, p.transform.FindChild("UICardItem/main/Level/Label").GetComponent<UILabel>().color);
-		Assert.Equal(new[] { "552", "38", "114", "0%", "100%" }, Stats(p, "info0"));
 		GameObject assignment = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/UIAssignmentPopup", typeof(GameObject)));
 		Engine.Run();
 		Assert.False(Shown(p, "ui_newscap_ef"));

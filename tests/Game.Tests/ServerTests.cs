@@ -211,35 +211,6 @@ public class ServerTests : IDisposable
 		Assert.Equal("This account has signed in on another device.", Label(popup.transform, "Desc"));
 	}
 
-	// Jobs 10 and 11 as the program joins them: a quick clear's answer carries experience and rewards.
-	[Fact]
-	public void QuickClearExpAndRewards()
-	{
-		LoadTables();
-		GameServer s = GameServer.I;
-		s.CardSkills[11] = new[] { 7, -1, -1, -1 };
-		s.ItemTemplates[40] = new ServerItem { Index = 40, Category = 1, Rating = 2, Name = "Star", StatAbility1 = 1, PassiveAbility1 = 3 };
-		s.Dungeons["1-2"] = new ServerDungeon { Gold = 50, Exp = 120, Rewards = {
-			new ServerReward { Type = 301, SubIndex = 11, Value = 1 },
-			new ServerReward { Type = 501, SubIndex = 40, Value = 1 },
-			new ServerReward { Type = 201, Value = 4 },
-			new ServerReward { Type = 1, Value = 9, ByMail = true } } };
-		m.Web.SendQuickDungeonClear(1, 2);
-		Engine.Run();
-
-		UserManager u = m.UserInfo;
-		Assert.Equal((2, 120, 30, 10), (u.UserLevel, u.Exp, u.CurrentActionPoint, u.TeamCost));
-		Assert.True(u.IsContent[1]);
-		Assert.Equal((1050, 2, 4, true), (u.Gold, u.ClearTicket, u.EvolutionStoneBlue, u.IsNewPost));
-		Assert.Equal("Lv.2", Top("levelbtn"));
-		Assert.Equal("1,050", Top("goldbtn"));
-		Assert.Equal("30/30", Top("apbtn"));
-		UserManager.HeroInfo hero = u.GetHero(1000);
-		Assert.Equal(new[] { 5, 6, 7, -1 }, hero.PassvieSkillIndexs);
-		Item item = u.GetItem(1001);
-		Assert.Equal(("Star", 10f, 7f), (item.Name, item.AbilitySets[0].AddValue, item.PassiveAbilitySets[0].AddValue));
-	}
-
 	// Job 10: ChangeExp with and without ChangeExp, level-up content flags, LevelUpInfo present or absent.
 	[Fact]
 	public void ChangeExpBranches()

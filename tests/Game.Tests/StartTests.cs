@@ -68,6 +68,7 @@ public class StartTests : IDisposable
 		Assert.Equal(1, PlayerPrefs.GetInt("version"));
 		Assert.True(m.ReadData.LoadedStep1 && m.ReadData.Text_0 && m.ReadData.Text_1 && m.ReadData.Text_Error && m.ReadData.Text_UI);
 		Assert.NotEqual("Tip_0", LangData.Get("Tip_0"));
+		Assert.Equal("badword", DData.CheckContain("a badword here"));
 
 		// the step-1 poll ends at its first look (0.5 s), the server status comes back and is kept
 		Engine.Run(120);
