@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text;
 using UnityEngine;
 using Xunit;
+using static TestKit;
 
 // Issue 5: screens (jobs 12, 13, 14, 17, 19, 20, 21, 22) on blank prefabs, with tables made here.
 public class ScreenTests : IDisposable
@@ -54,27 +55,6 @@ public class ScreenTests : IDisposable
 		u.MasterIndexs.AddRange(new[] { 1, 2, 3 });
 		u.SelectMasterIndex = 2;
 		GameServer.I.Masters.AddRange(new[] { 1, 2, 3 });
-	}
-
-	// A table as the data files hold it: row 0 names the columns; a value a row leaves out is 0.
-	static string Table(string cols, params string[] rows)
-	{
-		StringBuilder sb = new StringBuilder("<Table>");
-		string[] c = cols.Split(',');
-		foreach (string row in new[] { cols }.Concat(rows))
-		{
-			string[] v = row.Split(',');
-			sb.Append("<Row>");
-			for (int n = 0; n < c.Length; n++)
-				sb.Append('<').Append(c[n]).Append('>').Append(n < v.Length ? v[n] : "0").Append("</").Append(c[n]).Append('>');
-			sb.Append("</Row>");
-		}
-		return sb.Append("</Table>").ToString();
-	}
-
-	static T Find<T>() where T : UnityEngine.Object
-	{
-		return UnityEngine.Object.FindObjectOfType(typeof(T)) as T;
 	}
 
 	static string Text(Component c, string path)

@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Text;
 using UnityEngine;
 using Xunit;
+using static TestKit;
 
 // Issue 6: screens that talk to the server (jobs 24-26) over the socket stand-in to the game-server stand-in.
 public class ServerScreenTests : IDisposable
@@ -40,22 +41,6 @@ public class ServerScreenTests : IDisposable
 		TrainingProductionData.Delete();
 	}
 
-	// A table as the data files hold it: row 0 names the columns, then one row per value list.
-	static string Table(string cols, params string[] rows)
-	{
-		StringBuilder sb = new StringBuilder("<Table>");
-		string[] c = cols.Split(',');
-		foreach (string row in new[] { cols }.Concat(rows))
-		{
-			string[] v = row.Split(',');
-			sb.Append("<Row>");
-			for (int n = 0; n < c.Length; n++)
-				sb.Append('<').Append(c[n]).Append('>').Append(v[n]).Append("</").Append(c[n]).Append('>');
-			sb.Append("</Row>");
-		}
-		return sb.Append("</Table>").ToString();
-	}
-
 	static void LoadTables()
 	{
 		MobData.szData = Table("Index,Name,Icon,Rating,Property,LeaderSkillIndex,PassiveSkill1,PassiveSkill2,PassiveSkill3,PassiveSkill4,Cost,HP,Attack,Defense,HPUp,AttackUp,DefenseUp,CriticalPercent,CriticalDamage,Avoid,Accuracy,EquipItemCount,Height",
@@ -64,11 +49,6 @@ public class ServerScreenTests : IDisposable
 		EtcData.szData = Table("Name,Value", "UseClearTicketCount,1", "ConsumeAPMonsterBattle,5", "UnequipCost,10", "MonsterBasicMAXLevel,30");
 		DungeonData.szData = Table("Chapter,Dungeon,DungeonName", "0,3,Mossy Cave", "1,3,Old Mine");
 		TrainingProductionData.szData = Table("Index,PieceName", "5,Slime Piece", "6,Golem Piece");
-	}
-
-	static string Label(Transform t, string path)
-	{
-		return t.FindChild(path).GetComponent<UILabel>().text;
 	}
 
 	static bool Shown(Transform t, string path)
@@ -90,12 +70,6 @@ public class ServerScreenTests : IDisposable
 	static bool Has(Transform t, string name)
 	{
 		return t.Cast<Transform>().Any(c => c.name == name);
-	}
-
-	static string PopupMsg()
-	{
-		PopupManager p = UnityEngine.Object.FindObjectOfType<PopupManager>();
-		return p ? Label(p.transform, "Title") + ": " + Label(p.transform, "Message") : null;
 	}
 
 	// A button wired as its prefab's inspector would wire it (once), clicked, then one frame.

@@ -6,6 +6,7 @@ using System.Text;
 using SocketIO;
 using UnityEngine;
 using Xunit;
+using static TestKit;
 
 // Issue 4: WebManager's server messages (jobs 6-11) over the socket stand-in to the game-server stand-in.
 public class ServerTests : IDisposable
@@ -38,20 +39,9 @@ public class ServerTests : IDisposable
 			.Invoke(null, new object[] { json.Replace('\'', '"') });
 	}
 
-	static string Label(Transform t, string path)
-	{
-		return t.FindChild(path).GetComponent<UILabel>().text;
-	}
-
 	static string Top(string btn)
 	{
 		return Label(CFunc.GetHUDC().TopInfos.transform, btn + "/Label");
-	}
-
-	static string PopupMsg()
-	{
-		PopupManager p = UnityEngine.Object.FindObjectOfType<PopupManager>();
-		return p ? Label(p.transform, "Title") + ": " + Label(p.transform, "Message") : null;
 	}
 
 	// "decide", whose onClick the prefab wires to the popup's OnBtnClick.
@@ -67,22 +57,6 @@ public class ServerTests : IDisposable
 	static bool LoadingShown()
 	{
 		return GameObject.Find("UI").transform.FindChild("Loading").gameObject.activeSelf;
-	}
-
-	// A table as the data files hold it: row 0 names the columns, then one row per value list.
-	static string Table(string cols, params string[] rows)
-	{
-		StringBuilder sb = new StringBuilder("<Table>");
-		string[] c = cols.Split(',');
-		foreach (string row in new[] { cols }.Concat(rows))
-		{
-			string[] v = row.Split(',');
-			sb.Append("<Row>");
-			for (int n = 0; n < c.Length; n++)
-				sb.Append('<').Append(c[n]).Append('>').Append(v[n]).Append("</").Append(c[n]).Append('>');
-			sb.Append("</Row>");
-		}
-		return sb.Append("</Table>").ToString();
 	}
 
 	static void LoadTables()

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static TestKit;
 
 // Issue 3: game start (job 1, Managers as Unity's first scene creates it) and SceneFade (job 29).
 public class StartTests : IDisposable
@@ -38,11 +39,6 @@ public class StartTests : IDisposable
 		UIButton b = go.GetComponent<UIButton>() ?? go.AddComponent<UIButton>();
 		b.onClick.Add(new EventDelegate(popup, "OnBtnClick"));
 		Engine.Click(go);
-	}
-
-	static T Find<T>() where T : UnityEngine.Object
-	{
-		return UnityEngine.Object.FindObjectOfType(typeof(T)) as T;
 	}
 
 	static List<Body> Enemies(Managers m)
