@@ -300,4 +300,17 @@ public static class CFunc
 	{
 		return NGUITools.FindCameraForLayer(GetUIRoot().layer);
 	}
+
+	/// <summary>
+	/// Puts a popup at the target's place, moved by (x, y) on the UI plane, in front (z -200).
+	/// </summary>
+	public static void PlaceBy(Transform popup, GameObject target, float x, float y)
+	{
+		popup.position = target.transform.position;
+		Vector3 v = popup.localPosition;
+		v.x += x;
+		v.y += y;
+		v.z = -200.0f;
+		popup.localPosition = v;
+	}
 }

@@ -62,25 +62,12 @@ public class UIDescPopup : MonoBehaviour
 			inst.transform.FindChild("Title").GetComponent<UILabel>().text = szTitle;
 			inst.transform.FindChild("Desc").GetComponent<UILabel>().text = szDesc;
 			inst.transform.FindChild("Sub").GetComponent<UILabel>().text = szSub;
-			inst.PlaceBy(target, dir == PosDir.Right ? inst.fOffset : -inst.fOffset, 0.0f);
+			CFunc.PlaceBy(inst.transform, target, dir == PosDir.Right ? inst.fOffset : -inst.fOffset, 0.0f);
 		}
 		else
 		{
 			Close();
 		}
-	}
-
-	/// <summary>
-	/// Puts the popup at the target's place, moved by (x, y) on the UI plane.
-	/// </summary>
-	void PlaceBy(GameObject target, float x, float y)
-	{
-		transform.position = target.transform.position;
-		Vector3 v = transform.localPosition;
-		v.x += x;
-		v.y += y;
-		v.z = -200.0f;
-		transform.localPosition = v;
 	}
 
 	static void Close()

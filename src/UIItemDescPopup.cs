@@ -49,25 +49,12 @@ public class UIItemDescPopup : MonoBehaviour
 		if (bActive)
 		{
 			UIItemDescPopup inst = Inst;
-			inst.PlaceBy(target, 0.0f, -inst.fOffset);
+			CFunc.PlaceBy(inst.transform, target, 0.0f, -inst.fOffset);
 		}
 		else
 		{
 			Close();
 		}
-	}
-
-	/// <summary>
-	/// Puts the popup at the target's place, moved by (x, y) on the UI plane.
-	/// </summary>
-	void PlaceBy(GameObject target, float x, float y)
-	{
-		transform.position = target.transform.position;
-		Vector3 v = transform.localPosition;
-		v.x += x;
-		v.y += y;
-		v.z = -200.0f;
-		transform.localPosition = v;
 	}
 
 	static void Close()

@@ -44,7 +44,7 @@ public class UITutorialDescPopup : MonoBehaviour
 		{
 			UITutorialDescPopup inst = Inst;
 			inst.transform.FindChild("Desc").GetComponent<UILabel>().text = LangData.Get(string.Format("Text_TutorialDesc_{0}", nIndex));
-			inst.PlaceBy(target, 0.0f, -inst.fOffset);
+			CFunc.PlaceBy(inst.transform, target, 0.0f, -inst.fOffset);
 		}
 		else
 		{
@@ -58,18 +58,5 @@ public class UITutorialDescPopup : MonoBehaviour
 				Destroy(inst.gameObject);
 			}
 		}
-	}
-
-	/// <summary>
-	/// Puts the popup at the target's place, moved by (x, y) on the UI plane.
-	/// </summary>
-	void PlaceBy(GameObject target, float x, float y)
-	{
-		transform.position = target.transform.position;
-		Vector3 v = transform.localPosition;
-		v.x += x;
-		v.y += y;
-		v.z = -200.0f;
-		transform.localPosition = v;
 	}
 }
