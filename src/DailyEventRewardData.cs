@@ -68,6 +68,7 @@ public class DailyEventRewardData
 	public void Delete() {
 		DailyEventRewardInfos.Clear();
 		DailyEventRewardInfos = null;
+		i = null;
 		GC.Collect();
 	}
 }

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using UnityEngine;
 using Xunit;
@@ -21,8 +20,7 @@ public class DataTests
 		CaptureData.Delete();
 		DailyDungeonData.Delete();
 		BattlePosAdvantageData.Delete();
-		// DailyEventRewardData has only an instance Delete that leaves the table unusable: start it anew.
-		typeof(DailyEventRewardData).GetField("i", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		DailyEventRewardData.I.Delete();
 		DData.Words = new Hashtable();
 		T2Code.Installs = T2Code.Releases = T2Scene.Installs = T2Scene.Releases = T2Loaded.Installs = T2Loaded.Releases = 0;
 	}
@@ -126,6 +124,10 @@ public class DataTests
 		Assert.Equal((EUtil.RewardType.Ohoo, 6, 30, EUtil.RewardReceiveType.Mail), (ohoo.rType, ohoo.SubIndex, ohoo.Value, ohoo.ReceiveType));
 		Assert.Equal((EUtil.RewardType.Gold, 500), (DailyEventRewardData.I.GetRewardItem(1).rType, DailyEventRewardData.I.GetRewardItem(1).Value));
 		Assert.Null(DailyEventRewardData.I.GetRewardItem(3));
+		// After Delete the table is built anew from the text given next.
+		DailyEventRewardData.I.Delete();
+		DailyEventRewardData.szData = Table("Index,Prize_Type,Prize_SubIndex,Prize_Values,Prize_ReceiveType", "Index=3,Prize_Values=70");
+		Assert.Equal(70, DailyEventRewardData.I.GetRewardItem(3).Value);
 	}
 
 	[Fact]
