@@ -306,9 +306,10 @@ public partial class WebManager : MonoBehaviour {
 				tmp.EquipItem2 		= -1;
 				tmp.IsNew       	= true;
 
-				// A missing mob index is only logged; temp.Value on the next line then throws.
+				// A mob index missing from the local mob table is logged and the card skipped, so
+				// the remaining changes are still applied.
 				MobData.MobInfo? temp = MobData.I.GetMobInfo(tmp.MobIndex);
-				if(temp == null) Debug.LogError(tmp.MobIndex);
+				if(temp == null) { Debug.LogError(tmp.MobIndex); break; }
 				tmp.LeaderSkillIndex 	= temp.Value.LeaderSkillIndex;
 				tmp.Avoid            	= temp.Value.Avoid;
 				tmp.Accuracy         	= temp.Value.Accuracy;

@@ -286,4 +286,16 @@ public class ServerTests : IDisposable
 		Assert.Equal((0, false), (m.UserInfo.Gold, m.UserInfo.IsNewPost));
 		Assert.Contains("Not Find RewardList, ChangeList", Engine.Log);
 	}
+
+	// Job 11: a card whose mob is not in the local table is skipped and the later changes still apply.
+	[Fact]
+	public void RewardItemsUnknownMobCard()
+	{
+		LoadTables();
+		List<UserManager.RewardItem> rewards = m.Web.GetRewardItems(J("{'RewardList':[],'ChangeList':[{'Type':301,'MobAccountID':501,'MobLevel':1,"
+			+ "'MaxLevel':40,'MobExp':0,'MobIndex':99,'PassiveSkillA':-1,'PassiveSkillB':-1,'PassiveSkillC':-1,'PassiveSkillD':-1},{'Type':0,'Gold':300}]}"));
+		Assert.Empty(rewards);
+		Assert.Equal(300, m.UserInfo.Gold);
+		Assert.Null(m.UserInfo.GetHero(501));
+	}
 }
