@@ -47,9 +47,11 @@ public class UICard : MonoBehaviour
 		fScale          = Scale;
 		
 		Vector3 target = vTarget;
-		// Without a layer, worldCamera stays unset and the projection below needs it.
+		// Without a layer, the main camera projects the target.
 		if (targetLayer != -1) { // anchoring target object
 			worldCamera = NGUITools.FindCameraForLayer(targetLayer);
+		} else {
+			worldCamera = Camera.main;
 		}
 		
 	    guiCamera = NGUITools.FindCameraForLayer(gameObject.layer);
@@ -111,7 +113,7 @@ public class UICard : MonoBehaviour
 			Pos.y = Mathf.Lerp(startPos.y, hPos.y, htimer);
 			Pos.z = startPos.z;
 
-			transform.position = Pos;
+			transform.localPosition = Pos;
 			htimer += Time.unscaledDeltaTime * Mode0Speed;
 
 			if(htimer > htime)

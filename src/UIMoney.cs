@@ -53,12 +53,15 @@ public class UIMoney : MonoBehaviour
         {
             worldCamera = NGUITools.FindCameraForLayer(targetLayer);
         }
+        else
+        {
+            worldCamera = Camera.main;
+        }
         guiCamera = NGUITools.FindCameraForLayer(gameObject.layer);
         
         worldPos.y = vTarget.y + vPos.y * fScale;
 
-        // worldCamera is set only when nLayer is not -1; otherwise it stays null and this line
-        // throws.
+        // Without a layer (-1) the main camera projects the point.
         Vector3 screenPos = worldCamera.WorldToViewportPoint(worldPos);
         screenPos = guiCamera.ViewportToWorldPoint(screenPos);
         screenPos.z = 0f;
@@ -105,7 +108,7 @@ public class UIMoney : MonoBehaviour
             A.x = Mathf.Lerp(startPos.x, hPos.x , htimer);
             A.y = Mathf.Lerp(startPos.y, hPos.y , htimer);
             A.z = startPos.z;
-            transform.position = A;
+            transform.localPosition = A;
 
             // Unscaled time keeps the coin moving while the game is paused or slowed.
             htimer += Time.unscaledDeltaTime * Mode0Speed;

@@ -252,6 +252,24 @@ public class BattleTests : IDisposable
 		Assert.True(cards[2] != null);
 	}
 
+	// Without a layer the main camera places coin and card over the point; under a scaled panel they rise from there.
+	[Fact]
+	public void Job15_16_WithoutALayerUnderAScaledPanel()
+	{
+		Transform panel = Child(hud.transform.parent, "Panel").transform;
+		panel.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+		UIMoney coin = Make<UIMoney>(panel);
+		UICard card = Make<UICard>(panel);
+		coin.Setup(new Vector3(1, 0, 2), new Vector3(0, 2, 0), 1.5f, -1);
+		card.Setup(new Vector3(-1, 0, 1), new Vector3(0, 1, 0), 2f, -1);
+		Over(gui, coin.transform.position, world, new Vector3(1, 3, 2));
+		Over(gui, card.transform.position, world, new Vector3(-1, 2, 1));
+		Vector3[] start = { coin.transform.position, card.transform.position };
+		Engine.Run(15);
+		foreach ((Vector3 from, Vector3 now) in new[] { (start[0], coin.transform.position), (start[1], card.transform.position) })
+			Assert.True(now.y > from.y && (now - from).magnitude < 0.2f, from + " -> " + now);
+	}
+
 	// ---- 18: the targeted enemy's panel -----------------------------------------------------------
 
 	[Fact]
