@@ -34,8 +34,7 @@ public class UIMsgLabel : MonoBehaviour
 
 
 	/// <summary>
-	/// Text is copied in Start, so a second SetActive(true) on a popup that has already started
-	/// updates sz but not the label.
+	/// Text is copied in Start; once started, SetActive(true) sets the label itself.
 	/// </summary>
 	void Start ()
     {
@@ -61,6 +60,7 @@ public class UIMsgLabel : MonoBehaviour
         {
             _inst = UIMsgLabel.Inst;
             _inst.sz = sz;
+            if (_inst.pLabel) _inst.pLabel.text = sz;
         }
         else
         {

@@ -119,6 +119,9 @@ public class ScreenTests : IDisposable
 		Engine.Run();
 		Assert.Single(UnityEngine.Object.FindObjectsOfType<UIMsgLabel>());
 		Assert.Equal("Two", Text(Find<UIMsgLabel>(), "Label"));
+		// once it has started, a new message shows at once
+		UIMsgLabel.SetActive(true, "Three");
+		Assert.Equal("Three", Text(Find<UIMsgLabel>(), "Label"));
 		UIMsgLabel.SetActive(false, null);
 		UIMsgLabel.SetActive(false, null);
 		Engine.Run();
