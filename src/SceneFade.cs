@@ -54,12 +54,13 @@ public class SceneFade : MonoBehaviour {
 		startAlpha = alpha;
 		currentAlpha = startAlpha;
 		this.FadeOut();
+		currentDuration = duration;
 	}
 	
 	public void DetailStart(float alpha, float duration) {
 		startAlpha = alpha;
 		currentAlpha = startAlpha;
-		this.FadeIn();
+		this.FadeIn(duration);
 	}
 
 	public void FadeIn(){
@@ -129,7 +130,7 @@ public class SceneFade : MonoBehaviour {
 
 			// The loading title and tip are drawn only over the background named "3".
 			if( fadeTexture.name.Equals("3") ){
-				// Scales a 480x800 layout to the current screen.
+				// Scales a 480x800 layout to the current screen; the rects below are in that layout.
 				GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(Screen.width / 480.0f, Screen.height / 800.0f, 1.0f));
 				GUI.skin.label.fontStyle = FontStyle.Bold;
 				GUI.skin.label.font = font;
@@ -144,12 +145,12 @@ public class SceneFade : MonoBehaviour {
 				GUI.Label(new Rect(360, 30, 100, 100), _innerText1);
 
 				GUI.contentColor = Color.yellow;
-				GUI.Label(new Rect(0, Screen.height/2- 140, Screen.width, 100), _innerText2);
+				GUI.Label(new Rect(0, 800/2- 140, 480, 100), _innerText2);
 
 				GUI.skin.label.fontStyle = FontStyle.Bold;
 				GUI.skin.label.fontSize = fontSizeText;
 				GUI.contentColor = Color.white;
-				GUI.Label(new Rect(0, Screen.height/2- 100, Screen.width, 100), LangData.Get(szRandomID));
+				GUI.Label(new Rect(0, 800/2- 100, 480, 100), LangData.Get(szRandomID));
 			}
 		}
 	}

@@ -20,6 +20,7 @@
 //   Engine.Log                      every Debug.Log* message since Reset (also printed to the console).
 //   Engine.Sounds                   names of AudioClips played (AudioSource.Play/PlayOneShot) since Reset.
 //   Engine.Gui                      what OnGUI drew in the last frame (GUI.Label text or texture name).
+//   Engine.GuiRects                 where on the screen each of those was drawn (its Rect through GUI.matrix).
 //   Engine.QuitRequested            Application.Quit since Reset.
 using System.Collections.Generic;
 
@@ -30,6 +31,7 @@ namespace UnityEngine
 		public static readonly List<string> Log = new List<string>();
 		public static readonly List<string> Sounds = new List<string>();
 		public static readonly List<string> Gui = new List<string>();
+		public static readonly List<Rect> GuiRects = new List<Rect>();
 
 		public static bool QuitRequested
 		{
@@ -52,6 +54,7 @@ namespace UnityEngine
 			Log.Clear();
 			Sounds.Clear();
 			Gui.Clear();
+			GuiRects.Clear();
 		}
 
 		public static void Run(int frames = 1, float deltaTime = 1f / 60f)
@@ -93,6 +96,7 @@ namespace UnityEngine
 			Coroutines.ResumeAfterUpdate();
 			Each("LateUpdate");
 			Gui.Clear();
+			GuiRects.Clear();
 			GUI.BeginFrame();
 			Each("OnGUI");
 			Coroutines.ResumeEndOfFrame();

@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.GUI (immediate-mode GUI): nothing is drawn; what OnGUI draws is
-// recorded in Engine.Gui (label text, the name of a texture drawn as a label), reset each frame.
+// recorded in Engine.Gui (label text, the name of a texture drawn as a label) and Engine.GuiRects
+// (where on the screen, through GUI.matrix's scale and offset), reset each frame.
 namespace UnityEngine
 {
 	public static class GUI
@@ -26,16 +27,24 @@ namespace UnityEngine
 		public static void Label(Rect position, string text)
 		{
 			Record(text);
+			Record(position);
 		}
 
 		public static void Label(Rect position, Texture image, GUIStyle style)
 		{
 			Record(image);
+			Record(position);
 		}
 
 		private static void Record(string text)
 		{
 			Engine.Gui.Add(text ?? "");
+		}
+
+		private static void Record(Rect position)
+		{
+			Engine.GuiRects.Add(new Rect(matrix.m00 * position.x + matrix.m03, matrix.m11 * position.y + matrix.m13,
+				matrix.m00 * position.width, matrix.m11 * position.height));
 		}
 
 		private static void Record(Texture image)

@@ -214,6 +214,8 @@ public class StartTests : IDisposable
 		Engine.Run(1);
 		// opaque until asked: the overlay (a clear texture over the background), the title, the tip heading and (no tip yet) an empty line
 		Assert.Equal(new[] { "", "Loading", "Tip", "" }, Engine.Gui);
+		// the tip lines span the screen's width, whatever its size
+		Assert.Equal(new[] { (0f, (float)Screen.width), (0f, Screen.width) }, Engine.GuiRects.Skip(2).Select(r => (r.x, r.width)));
 
 		Time.timeScale = 0f;
 		fade.FadeIn(1f);
