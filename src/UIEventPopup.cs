@@ -412,8 +412,7 @@ public class UIEventPopup : MonoBehaviour
 
     /// <summary>
     /// The Daily branch also refreshes the notice pane for the first event, even though that pane
-    /// is hidden. In this branch, unlike in InitData, GetFirstIndex is called even when the list is
-    /// empty.
+    /// is hidden; as in InitData, only when the list is not empty.
     /// </summary>
     void SetMode()
     {
@@ -431,9 +430,12 @@ public class UIEventPopup : MonoBehaviour
             tNotice.gameObject.SetActive(false);
             tDaily.gameObject.SetActive(true);
 
-            int index = EventNoticeData.I.GetFirstIndex();
-            SetEvent(index);
-            SelectBg(index);
+            if (EventNoticeData.I.EventNoticeInfos.Count > 0)
+            {
+                int index = EventNoticeData.I.GetFirstIndex();
+                SetEvent(index);
+                SelectBg(index);
+            }
         }
     }
 

@@ -351,6 +351,12 @@ public class ServerScreenTests : IDisposable
 		Wait(1.5f);
 		Assert.Equal(Enumerable.Range(0, 28).Select(n => n <= 9), Enumerable.Range(0, 28).Select(n => Shown(p.tDaily.FindChild("Week" + n / 7 + "/Reward" + n % 7), "Check")));
 		Assert.False(Has(p.tDaily.FindChild("Week1/Reward2"), "EventCheckAni(Clone)"));
+		Click(p.transform.FindChild("CloseBtn"), p);
+
+		// with no notices the calendar still fills
+		EventNoticeData.Delete();
+		p = OpenEvents(UIEventPopup.NoticeEventType.Daily);
+		Assert.Equal(("Week 2", "x2"), (Label(p.tDaily, "Week1/Label"), Label(p.tDaily, "Week0/Reward3/Value")));
 	}
 
 	// ---- job 26: UIItemList ------------------------------------------------------------------
