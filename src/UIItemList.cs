@@ -688,8 +688,8 @@ public class UIItemList : MonoBehaviour
     }
 
     /// <summary>
-    /// A non-null item fills the card and registers it in ItemCards for tap selection. Null hides
-    /// every child of the card.
+    /// A non-null item fills the card, shows what it uses and registers it in ItemCards for tap
+    /// selection. Null hides every child of the card and drops it from ItemCards.
     /// </summary>
     private void SetItems(Transform item, Item pItem)
     {
@@ -699,6 +699,13 @@ public class UIItemList : MonoBehaviour
             // that id back from the name.
             item.name = pItem.ItemAccountID.ToString();
             EUtil.ItemRating rate = pItem.Rating;
+            item.transform.FindChild("Image").gameObject.SetActive(true);
+            item.transform.FindChild("Star").gameObject.SetActive(true);
+            item.transform.FindChild("Name").gameObject.SetActive(true);
+            item.transform.FindChild("line1").gameObject.SetActive(true);
+            item.transform.FindChild("line2").gameObject.SetActive(true);
+            for (int i = 0; i < 5; i++)
+                item.transform.FindChild(i.ToString()).gameObject.SetActive(false);
             
             item.transform.FindChild("Name").GetComponent<UILabel>().text = LangData.Get(pItem.Name);
             var sp1 = (Texture)Resources.Load(CFunc.SetString("Image/Item/" + pItem.Index.ToString() + "_0"), typeof(Texture));
@@ -723,12 +730,11 @@ public class UIItemList : MonoBehaviour
             }
             sp2.MakePixelPerfect();
 
-            // Each call adds another listener to the card's buttons. A recycled card therefore
-            // collects one listener per fill.
+            // Each fill sets the one listener of the card's buttons, so a recycled card keeps one.
             var on_Click = new EventDelegate();
             on_Click.Set(this, "OnBtnClick");
-            item.transform.FindChild("EquipBtn").GetComponent<UIButton>().onClick.Add(on_Click);
-            item.transform.FindChild("SellBtn").GetComponent<UIButton>().onClick.Add(on_Click);
+            EventDelegate.Set(item.transform.FindChild("EquipBtn").GetComponent<UIButton>().onClick, on_Click);
+            EventDelegate.Set(item.transform.FindChild("SellBtn").GetComponent<UIButton>().onClick, on_Click);
 
             string OptionString = string.Empty;
 
@@ -787,6 +793,8 @@ public class UIItemList : MonoBehaviour
         }
         else
         {
+            item.name = "-1";
+            ItemCards.RemoveAll(card => card == item.gameObject);
             item.transform.FindChild("Bg0").GetComponent<UISprite>().spriteName = "item_box_02";
             item.transform.FindChild("Image").gameObject.SetActive(false);
             item.transform.FindChild("New").gameObject.SetActive(false);
@@ -1289,6 +1297,7 @@ public class UIItemList : MonoBehaviour
         {
             UIItemDescPopup.SetActive(false);
             popupItemInfo.gameObject.SetActive(false);
+            ClickItem = -1;
         }
     }
 

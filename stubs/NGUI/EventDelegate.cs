@@ -24,6 +24,13 @@ public class EventDelegate
 		mMethodName = methodName;
 	}
 
+	/// <summary>Makes del the list's one delegate.</summary>
+	public static void Set(List<EventDelegate> list, EventDelegate del)
+	{
+		list.Clear();
+		list.Add(del);
+	}
+
 	/// <summary>Calls the method; false if the target is gone or has no such method.</summary>
 	public bool Execute()
 	{

@@ -436,7 +436,7 @@ public class ServerScreenTests : IDisposable
 		return UIItemList.GetInst();
 	}
 
-	// The list's rows as packed, and the cards drawn, each by its sticker (an empty cell keeps its own name).
+	// The list's rows as packed, and the cards drawn, each by its sticker (an empty cell is named -1).
 	static string Rows(UIItemList l)
 	{
 		string packed = string.Join(" ", l.TItems.Select(t => t.IndexOne + "," + t.IndexTwo + "," + t.IndexThree));
@@ -483,7 +483,7 @@ public class ServerScreenTests : IDisposable
 		Assert.Equal(("item_Slot01", "item_Slot00"), (l.items[0].normalSprite, l.items[1].normalSprite));
 		Assert.True(l.UnEquipBtn.GetComponent<UIButton>().isEnabled);
 		Assert.Equal(new[] { false, true, true, true, true }, l.BottonBtns.Select(b => b.GetComponent<UIButton>().isEnabled));
-		Assert.Equal("903,905,904 902,906,-1 | 903,905,904 902,906,ChildTrans2", Rows(l));
+		Assert.Equal("903,905,904 902,906,-1 | 903,905,904 902,906,-1", Rows(l));
 		Transform dragon = Card(l, 903);
 		Assert.Equal(("Dragon", "star_08", "item_box"), (Label(dragon, "Name"), Sprite(dragon, "Star"), Sprite(dragon, "Bg0")));
 		Assert.Equal(new[] { "[ff8c00]ATK +30", "[4fa8ff]AVD +1.5%", "[ffffff]DEF +5" }, new[] { "0", "2", "3" }.Select(n => Label(dragon, n)));
@@ -501,8 +501,25 @@ public class ServerScreenTests : IDisposable
 		Assert.False(l.Arrwos.activeSelf);
 		Assert.Equal("1000 250 105 7.5% 150% 2% 5% 90%", Stats(l));
 		Assert.Equal(("42_0", "star_08"), (Tex(l.items[1].transform, "info/icon"), Sprite(l.items[1].transform, "info/Star")));
-		Assert.Equal("905,904,902 906,-1,-1 | 905,904,902 906,ChildTrans1,ChildTrans2", Rows(l));
+		Assert.Equal("905,904,902 906,-1,-1 | 905,904,902 906,-1,-1", Rows(l));
 		Assert.Equal(6, m.UserInfo.Inventory.Count);
+	}
+
+	// Job 26: a row filled again, as a scrolling list reuses it, shows only what its new stickers hold and
+	// keeps one handler on its buttons.
+	[Fact]
+	public void StickersRowRefilled()
+	{
+		UIItemList l = OpenStickers(LoadStickers());
+		Transform row = Card(l, 903).parent;
+		Transform[] cards = row.GetComponent<UIItem3>().ChildTrans;
+		l.ItemSetting(l.TItems[1], row);
+		Assert.Equal(("902", "[ffffff]ItemAbility_HP +50"), (cards[0].name, Label(cards[0], "0")));
+		Assert.Equal(new[] { true, false, false, false, false }, Enumerable.Range(0, 5).Select(n => Shown(cards[0], n.ToString())));
+		l.ItemSetting(l.TItems[0], row);
+		Assert.True(Shown(cards[2], "Name") && Shown(cards[2], "Star") && Shown(cards[2], "Image"));
+		Assert.Equal("Shell", Label(cards[2], "Name"));
+		Assert.Single(cards[0].FindChild("SellBtn").GetComponent<UIButton>().onClick);
 	}
 
 	// Job 26: a filter keeps its category and marks its button; the rating button turns the order
@@ -513,22 +530,22 @@ public class ServerScreenTests : IDisposable
 		UIItemList l = OpenStickers(LoadStickers());
 		Transform bottom = l.transform.FindChild("Bottom"), rating = bottom.FindChild("ratingBtn");
 		Click(bottom.FindChild("AttackB"), l, "OnSortBtnClick");
-		Assert.Equal("903,906,-1 | 903,906,ChildTrans2", Rows(l));
+		Assert.Equal("903,906,-1 | 903,906,-1", Rows(l));
 		Assert.Equal(new[] { true, false, true, true, true }, l.BottonBtns.Select(b => b.GetComponent<UIButton>().isEnabled));
 
 		Click(rating, l, "OnRatingBtn");
-		Assert.Equal("906,903,-1 | 906,903,ChildTrans2", Rows(l));
+		Assert.Equal("906,903,-1 | 906,903,-1", Rows(l));
 		Assert.Equal(180f, rating.FindChild("arrow").localRotation.eulerAngles.z, 3);
 		Click(bottom.FindChild("allB"), l, "OnSortBtnClick");
-		Assert.Equal("902,906,904 905,903,-1 | 902,906,904 905,903,ChildTrans2", Rows(l));
+		Assert.Equal("902,906,904 905,903,-1 | 902,906,904 905,903,-1", Rows(l));
 		Click(bottom.FindChild("CriB"), l, "OnSortBtnClick");
-		Assert.Equal("905,-1,-1 | 905,ChildTrans1,ChildTrans2", Rows(l));
+		Assert.Equal("905,-1,-1 | 905,-1,-1", Rows(l));
 		Click(rating, l, "OnRatingBtn");
 		Assert.Equal(0f, rating.FindChild("arrow").localRotation.eulerAngles.z, 3);
 		Click(bottom.FindChild("HpB"), l, "OnSortBtnClick");
-		Assert.Equal("902,-1,-1 | 902,ChildTrans1,ChildTrans2", Rows(l));
+		Assert.Equal("902,-1,-1 | 902,-1,-1", Rows(l));
 		Click(bottom.FindChild("DefenceB"), l, "OnSortBtnClick");
-		Assert.Equal("904,-1,-1 | 904,ChildTrans1,ChildTrans2", Rows(l));
+		Assert.Equal("904,-1,-1 | 904,-1,-1", Rows(l));
 
 		Click(l.transform.FindChild("tipBtn"), l);
 		Assert.Equal("Text_TutorialDesc_9", Label(UnityEngine.Object.FindObjectOfType<UITutorialDescPopup>().transform, "Desc"));
@@ -571,7 +588,7 @@ public class ServerScreenTests : IDisposable
 		Assert.DoesNotContain(GameServer.I.Items, i => i.Serial == 901);
 		Assert.Equal("1000 230 105 5% 150% 2% 5% 90%", Stats(l));
 		Assert.Equal("42_0", Tex(l.items[0].transform, "info/icon"));
-		Assert.Equal("905,904,902 906,-1,-1 | 905,904,902 906,ChildTrans1,ChildTrans2", Rows(l));
+		Assert.Equal("905,904,902 906,-1,-1 | 905,904,902 906,-1,-1", Rows(l));
 	}
 
 	// Job 26: a worn sticker's slot shows its details (again: hides them); unequipping it costs Ohoo and
@@ -601,7 +618,7 @@ public class ServerScreenTests : IDisposable
 		Assert.Equal("90", Label(CFunc.GetHUDC().TopInfos.transform, "ohoobtn/Label"));
 		Assert.Equal("1000 200 120 5% 150% 2% 3.5% 90%", Stats(l));
 		Assert.Equal(("Sticker", "item_Slot00", "item_Slot00"), (Label(l.items[0].transform, "Label"), l.items[0].normalSprite, l.items[1].normalSprite));
-		Assert.Equal("903,901,905 902,906,-1 | 903,901,905 902,906,ChildTrans2", Rows(l));
+		Assert.Equal("903,901,905 902,906,-1 | 903,901,905 902,906,-1", Rows(l));
 		Assert.True(l.UnEquipBtn.GetComponent<UIButton>().isEnabled);
 		Click(l.UnEquipBtn, l);
 		Assert.Equal("Sticker: Select an equipped slot first.", PopupMsg());
@@ -617,6 +634,6 @@ public class ServerScreenTests : IDisposable
 		Assert.Equal("Sticker: Sold for 1000 gold.", PopupMsg());
 		Assert.Equal((2000, "2,000"), (m.UserInfo.Gold, Label(CFunc.GetHUDC().TopInfos.transform, "goldbtn/Label")));
 		Assert.Null(m.UserInfo.GetItem(905));
-		Assert.Equal("903,901,902 906,-1,-1 | 903,901,902 906,ChildTrans1,ChildTrans2", Rows(l));
+		Assert.Equal("903,901,902 906,-1,-1 | 903,901,902 906,-1,-1", Rows(l));
 	}
 }
