@@ -156,12 +156,14 @@ public class UIMasterInfo : MonoBehaviour {
             SkillTexture.mainTexture = tmp as Texture;
 
             SkillData.SkillInfo? aSkill = SkillData.I.GetSkill ( tMasterInfo.ActiveSkillIndex1 );
-            // Buff and debuff skills show no level; other skills show the user level capped at
-            // MAXMasterRefUserLevel, e.g. cap 30 and level 42 gives "Lv.30".
-            if ( aSkill.Value.attackType == EUtil.AttackType.BuffAttack || aSkill.Value.attackType == EUtil.AttackType.DeBuffAttack ) {
+            // Buff and debuff skills, and a skill missing from the skill table, show no level; other
+            // skills show the user level capped at MAXMasterRefUserLevel, e.g. cap 30 and level 42
+            // gives "Lv.30".
+            if ( aSkill == null || aSkill.Value.attackType == EUtil.AttackType.BuffAttack || aSkill.Value.attackType == EUtil.AttackType.DeBuffAttack ) {
                 ( MiddleSkill1.FindChild ( "SkillBox1" ).FindChild ( "Label" ) ).gameObject.SetActive ( false );
             }
             else {
+                ( MiddleSkill1.FindChild ( "SkillBox1" ).FindChild ( "Label" ) ).gameObject.SetActive ( true );
                 ( MiddleSkill1.FindChild ( "SkillBox1" ).FindChild ( "Label" ) ).GetComponent<UILabel> ().text = string.Format ( "Lv.{0}" , Mathf.Min ( EtcData.MAXMasterRefUserLevel , Managers.I.UserInfo.UserLevel ) );
             }
         }
@@ -177,10 +179,11 @@ public class UIMasterInfo : MonoBehaviour {
             SkillTexture.mainTexture = tmp as Texture;
 
             SkillData.SkillInfo? aSkill = SkillData.I.GetSkill ( tMasterInfo.ActiveSkillIndex2 );
-            if ( aSkill.Value.attackType == EUtil.AttackType.BuffAttack || aSkill.Value.attackType == EUtil.AttackType.DeBuffAttack ) {
+            if ( aSkill == null || aSkill.Value.attackType == EUtil.AttackType.BuffAttack || aSkill.Value.attackType == EUtil.AttackType.DeBuffAttack ) {
                 ( MiddleSkill1.FindChild ( "SkillBox2" ).FindChild ( "Label" ) ).gameObject.SetActive ( false );
             }
             else {
+                ( MiddleSkill1.FindChild ( "SkillBox2" ).FindChild ( "Label" ) ).gameObject.SetActive ( true );
                 ( MiddleSkill1.FindChild ( "SkillBox2" ).FindChild ( "Label" ) ).GetComponent<UILabel> ().text = string.Format ( "Lv.{0}" , Mathf.Min ( EtcData.MAXMasterRefUserLevel , Managers.I.UserInfo.UserLevel ) );
             }
         }
@@ -195,6 +198,7 @@ public class UIMasterInfo : MonoBehaviour {
             Transform PasiveMsg = pScrollPanel.transform.FindChild ( string.Format ( "Skill{0}" , i + 1 ) );
             UILabel pMsgLabel = PasiveMsg.GetComponent<UILabel> ();
             if ( tMasterInfo.Buffs[i] != -1 ) {
+                ( MiddleSkill1.FindChild ( string.Format ( "One{0}" , i + 1 ) ) ).gameObject.SetActive ( true );
                 BuffData.BuffInfo? tBuffInfo = BuffData.I.GetBuffInfo ( tMasterInfo.Buffs[i] );
                 string MsgStr = LangData.GetBuff ( tBuffInfo.Value.Name );
                 pMsgLabel.transform.GetComponent<ScrollLabel> ().Set ( MsgStr );

@@ -129,6 +129,8 @@ public class UIMasterSelect : MonoBehaviour {
         if ( tMasterInfo.ActiveSkillIndex1 != -1 ) {
             UITexture Sprite = ( transform.FindChild ( "Active" ).FindChild ( "SkillBox1" ).transform.FindChild ( "Texture" ) ).GetComponent<UITexture> ();
             Sprite.gameObject.SetActive ( true );
+            ( transform.FindChild ( "Active" ).FindChild ( "SkillBox1" ).FindChild ( "Label" ) ).gameObject.SetActive ( true );
+            ( transform.FindChild ( "Active" ).FindChild ( "SkillSprite1" ) ).gameObject.SetActive ( true );
             Texture tmp = Resources.Load ( "Image/MasterSkill/" + tMasterInfo.ActiveSkillIcon1 , typeof( Texture ) ) as Texture;
             Sprite.mainTexture = tmp as Texture;
 
@@ -138,9 +140,9 @@ public class UIMasterSelect : MonoBehaviour {
                 ( transform.FindChild ( "Active" ).FindChild ( "SkillText1" ) ).GetComponent<UILabel> ().text = LangData.Get ( tSkillInfo.Value.SkillContent );
             }
 
-            // Same level rule as the info screen; buff and debuff skills get an empty label
-            // instead of a hidden one.
-            if ( tSkillInfo.Value.attackType == EUtil.AttackType.BuffAttack || tSkillInfo.Value.attackType == EUtil.AttackType.DeBuffAttack ) {
+            // Same level rule as the info screen; buff and debuff skills, and a skill missing from
+            // the skill table, get an empty label instead of a hidden one.
+            if ( tSkillInfo == null || tSkillInfo.Value.attackType == EUtil.AttackType.BuffAttack || tSkillInfo.Value.attackType == EUtil.AttackType.DeBuffAttack ) {
                 ( transform.FindChild ( "Active" ).FindChild ( "SkillBox1" ).FindChild ( "Label" ) ).GetComponent<UILabel> ().text = string.Empty;
             }
             else {
@@ -158,6 +160,8 @@ public class UIMasterSelect : MonoBehaviour {
         if ( tMasterInfo.ActiveSkillIndex2 != -1 ) {
             UITexture Sprite = ( transform.FindChild ( "Active" ).FindChild ( "SkillBox2" ).transform.FindChild ( "Texture" ) ).GetComponent<UITexture> ();
             Sprite.gameObject.SetActive ( true );
+            ( transform.FindChild ( "Active" ).FindChild ( "SkillBox2" ).FindChild ( "Label" ) ).gameObject.SetActive ( true );
+            ( transform.FindChild ( "Active" ).FindChild ( "SkillSprite2" ) ).gameObject.SetActive ( true );
             Texture tmp = Resources.Load ( "Image/MasterSkill/" + tMasterInfo.ActiveSkillIcon2 , typeof( Texture ) ) as Texture;
             Sprite.mainTexture = tmp as Texture;
 
@@ -167,7 +171,7 @@ public class UIMasterSelect : MonoBehaviour {
                 ( transform.FindChild ( "Active" ).FindChild ( "SkillText2" ) ).GetComponent<UILabel> ().text = LangData.Get ( tSkillInfo.Value.SkillContent );
             }
 
-            if ( tSkillInfo.Value.attackType == EUtil.AttackType.BuffAttack || tSkillInfo.Value.attackType == EUtil.AttackType.DeBuffAttack ) {
+            if ( tSkillInfo == null || tSkillInfo.Value.attackType == EUtil.AttackType.BuffAttack || tSkillInfo.Value.attackType == EUtil.AttackType.DeBuffAttack ) {
                 ( transform.FindChild ( "Active" ).FindChild ( "SkillBox2" ).FindChild ( "Label" ) ).GetComponent<UILabel> ().text = string.Empty;
             }
             else {

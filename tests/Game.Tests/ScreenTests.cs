@@ -45,7 +45,7 @@ public class ScreenTests : IDisposable
 			"1,Buff_1,BuffDesc_1", "2,Buff_2,BuffDesc_2");
 		MasterData.szData = Table("Index,Name,Desc,Resources,Texture,ActiveSkillIndex1,ActiveSkillIndex2,ActiveSkillIcon1,ActiveSkillIcon2,Buff1,Buff2,Buff3,Buff4",
 			"1,Arthur,The king,Knight,knight_a,101,102,s101,s102,1,2,-1,-1", "2,Merlin,The wizard,Wizard,wizard_a,-1,103,,s103,2,-1,-1,-1",
-			"3,Morgan,The witch,Witch,witch_a,103,-1,s103,,-1,-1,-1,1");
+			"3,Morgan,The witch,Witch,witch_a,103,-1,s103,,-1,-1,-1,1", "4,Nimue,The lady,Lady,lady_a,998,999,s998,s999,-1,-1,-1,-1");
 		TrainingEvolutionData.szData = Table("Index,MobIndex1,MobIndex2,MobIndex3,MobIndex4", "1,-1,11,12,13");
 		TrainingEvolutionData.szConfigData = Table("Index,Property,Material1_Type,Material1_Quantity", "3,2,201,5", "4,1,202,8", "3,1,203,99");
 		UserManager u = m.UserInfo;
@@ -362,6 +362,25 @@ public class ScreenTests : IDisposable
 		Assert.False(UIMasterInfo.GetActive());
 	}
 
+	// Jobs 20, 21: a master whose skills the skill table lacks still fills both screens, with no level.
+	[Fact]
+	public void MasterSkillsMissingFromTheTable()
+	{
+		Start();
+		m.UserInfo.MasterIndexs.Add(4);
+		m.UserInfo.SelectMasterIndex = 4;
+		UIMasterSelect.SetActive(true);
+		Engine.Run();
+		UIMasterSelect s = UIMasterSelect.GetInst();
+		Assert.Equal(("Nimue", "", ""), (Text(s, "Name"), Text(s, "Active/SkillBox1/Label"), Text(s, "Active/SkillBox2/Label")));
+		UIMasterSelect.SetActive(false);
+		UIMasterInfo.SetActive(true);
+		UIMasterInfo info = UIMasterInfo.GetInst();
+		info.Open();
+		Assert.Equal("Nimue", Text(info, "Middle/MasterBack/Name"));
+		Assert.False(Shown(info, "Middle/Skills/SkillBox1/Label") || Shown(info, "Middle/Skills/SkillBox2/Label"));
+	}
+
 	static Player[] Models()
 	{
 		return Point().GetComponentsInChildren<Player>();
@@ -398,6 +417,7 @@ public class ScreenTests : IDisposable
 
 		Click(s, "RightSlotBtn");
 		Assert.Equal("True False -8 Morgan", Carousel(s));
+		Assert.True(Shown(s, "Active/SkillSprite1") && Shown(s, "Active/SkillBox1/Label"));
 		Assert.Equal(new Vector3(1.2f, 1.2f, 1.2f), models[2].transform.localScale);
 		Assert.Equal(Vector3.one, models[1].transform.localScale);
 		Click(s, "SelectBtn");
@@ -437,6 +457,7 @@ public class ScreenTests : IDisposable
 		Click(s, "Active/SkillBox1");
 		Assert.False(UIDescPopup.GetActive());
 		Click(s, "LeftSlotBtn");
+		Assert.True(Shown(s, "Active/SkillSprite2") && Shown(s, "Active/SkillBox2/Label"));
 		Click(s, "Active/SkillBox2");
 		Assert.Equal("Volley", Text(Find<UIDescPopup>(), "Title"));
 		Assert.True(Find<UIDescPopup>().transform.position.x < s.transform.FindChild("Active/SkillBox2").position.x);
