@@ -160,12 +160,12 @@ public class UIMaxLevelPopup : MonoBehaviour
     }
 
     /// <summary>
-    /// Closing also opens the reward popup when IsFirst20LV is 1, passing GetOhoo; if the mob info
-    /// lookup fails it returns before Destroy, leaving this popup open.
+    /// Closing also opens the reward popup when IsFirst20LV is 1 and the hero was found, passing
+    /// GetOhoo; if the mob info lookup fails it returns before Destroy, leaving this popup open.
     /// </summary>
     public void OnEscapeKey()
     {
-        if(IsFirst20LV == 1)
+        if(IsFirst20LV == 1 && hCurrentInfo != null)
         {
             MobData.MobInfo? InfoP = MobData.I.GetMobInfo(hCurrentInfo.MobIndex);
 

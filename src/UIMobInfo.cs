@@ -66,7 +66,7 @@ public class UIMobInfo : MonoBehaviour
 		}
 
 
-        _MobGauge.value = _fMonsterHP;
+        _MobGauge.value = _fMonInit;
 
         SetHPTextureChange(_MobGauge.value);
     }
