@@ -236,7 +236,7 @@ public class UIEventPopup : MonoBehaviour
     {
         StartCoroutine(InitEventNotice());
 
-        if (EventNoticeData.I.EventNoticeInfos.Count > 0)
+        if (EventNoticeData.I.GetFirstIndex() != -1)
         {
             int index = EventNoticeData.I.GetFirstIndex();
             SetEvent(index);
@@ -412,7 +412,7 @@ public class UIEventPopup : MonoBehaviour
 
     /// <summary>
     /// The Daily branch also refreshes the notice pane for the first event, even though that pane
-    /// is hidden; as in InitData, only when the list is not empty.
+    /// is hidden; as in InitData, only when an enabled notice is listed.
     /// </summary>
     void SetMode()
     {
@@ -430,7 +430,7 @@ public class UIEventPopup : MonoBehaviour
             tNotice.gameObject.SetActive(false);
             tDaily.gameObject.SetActive(true);
 
-            if (EventNoticeData.I.EventNoticeInfos.Count > 0)
+            if (EventNoticeData.I.GetFirstIndex() != -1)
             {
                 int index = EventNoticeData.I.GetFirstIndex();
                 SetEvent(index);

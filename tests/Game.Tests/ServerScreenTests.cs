@@ -353,8 +353,9 @@ public class ServerScreenTests : IDisposable
 		Assert.False(Has(p.tDaily.FindChild("Week1/Reward2"), "EventCheckAni(Clone)"));
 		Click(p.transform.FindChild("CloseBtn"), p);
 
-		// with no notices the calendar still fills
+		// with no enabled notice the calendar still fills
 		EventNoticeData.Delete();
+		EventNoticeData.szData = Table("Index,Enable,Title,Contents,StartDate,EndDate,NewDate", "12,0,Hidden,Event_12,2020-01-01/00:00:00,-1,2020-01-02/00:00:00");
 		p = OpenEvents(UIEventPopup.NoticeEventType.Daily);
 		Assert.Equal(("Week 2", "x2"), (Label(p.tDaily, "Week1/Label"), Label(p.tDaily, "Week0/Reward3/Value")));
 	}
