@@ -236,9 +236,9 @@ public class UIEventPopup : MonoBehaviour
     {
         StartCoroutine(InitEventNotice());
 
-        if (EventNoticeData.I.GetFirstIndex() != -1)
+        int index = EventNoticeData.I.GetFirstIndex();
+        if (index != -1)
         {
-            int index = EventNoticeData.I.GetFirstIndex();
             SetEvent(index);
             SelectBg(index);
         }
@@ -430,9 +430,9 @@ public class UIEventPopup : MonoBehaviour
             tNotice.gameObject.SetActive(false);
             tDaily.gameObject.SetActive(true);
 
-            if (EventNoticeData.I.GetFirstIndex() != -1)
+            int index = EventNoticeData.I.GetFirstIndex();
+            if (index != -1)
             {
-                int index = EventNoticeData.I.GetFirstIndex();
                 SetEvent(index);
                 SelectBg(index);
             }
