@@ -51,7 +51,7 @@ public class UIGaugebar : MonoBehaviour
 		mobProperty = SingletonMono<Managers>.I.Mob.GetMobBuffProperty(target.GetComponent<Body>());
 		property.spriteName = CFunc.GetMobGaugePropertyTexture(mobProperty);
 
-		labelhp = base.transform.FindChild("Hp").GetComponent<UILabel>();
+		labelhp = transform.FindChild("Hp").GetComponent<UILabel>();
 
 		up = transform.FindChild("Up").gameObject;
 		down = transform.FindChild("Down").gameObject;
@@ -69,7 +69,7 @@ public class UIGaugebar : MonoBehaviour
 
 		UILabel ratingText = this.transform.FindChild("Rating").GetComponent<UILabel>();
 		// Rating is read once, so a later rating change on the target is not shown.
-		MobData.MobInfo myInfo = target.GetComponent<Body>().GetComponent<Body>().Stat.MyData;
+		MobData.MobInfo myInfo = target.GetComponent<Body>().Stat.MyData;
 
 		ratingText.text = myInfo.Rating.ToString();
 	}

@@ -712,19 +712,19 @@ public class UIItemList : MonoBehaviour
             item.transform.FindChild("Image").GetComponent<UITexture>().mainTexture = sp1;
 
             UISprite sp2 = item.transform.FindChild("Star").GetComponent<UISprite>();
-            if (rate == global::EUtil.ItemRating.Normal)
+            if (rate == EUtil.ItemRating.Normal)
             {
                 sp2.spriteName = "star_12";
             }
-            else if (rate == global::EUtil.ItemRating.Magic)
+            else if (rate == EUtil.ItemRating.Magic)
             {
                 sp2.spriteName = "star_10";
             }
-            else if (rate == global::EUtil.ItemRating.Rare)
+            else if (rate == EUtil.ItemRating.Rare)
             {
                 sp2.spriteName = "star_14";
             }
-            else if (rate == global::EUtil.ItemRating.Legend)
+            else if (rate == EUtil.ItemRating.Legend)
             {
                 sp2.spriteName = "star_08";
             }
@@ -867,7 +867,7 @@ public class UIItemList : MonoBehaviour
 
             // Unequipping costs EtcData.UnequipCost of the Ohoo currency. The slot number is read
             // inside the callback, when the player confirms.
-            PopupManager.P.ShowPopup(EUtil.MoneyType.Ohoo, global::EtcData.UnequipCost, global::EUtil.PopupID.SellItem, LangData.Get("Text_Sticker"), LangData.Get("Text_435"), delegate(bool result)
+            PopupManager.P.ShowPopup(EUtil.MoneyType.Ohoo, EtcData.UnequipCost, EUtil.PopupID.SellItem, LangData.Get("Text_Sticker"), LangData.Get("Text_435"), delegate(bool result)
             {
                 if (result == true)
                 {
@@ -1011,7 +1011,7 @@ public class UIItemList : MonoBehaviour
             {
                 if (CFunc.GetUICM().SelectInfo.EquipItem0 == -1)
                 {
-                    PopupManager.P.ShowPopup(global::EUtil.PopType.YesNo, EUtil.PopupID.EquipItem, LangData.Get("Text_Sticker"), LangData.Get("Text_432"), delegate(bool result)
+                    PopupManager.P.ShowPopup(EUtil.PopType.YesNo, EUtil.PopupID.EquipItem, LangData.Get("Text_Sticker"), LangData.Get("Text_432"), delegate(bool result)
                                                 {
                                                     if (result == true)
                                                     {
@@ -1026,7 +1026,7 @@ public class UIItemList : MonoBehaviour
                 }
                 else
                 {
-                    PopupManager.P.ShowPopup(global::EUtil.PopType.YesNo, EUtil.PopupID.EquipItem, LangData.Get("Text_Sticker"), LangData.Get("Text_433"), delegate(bool result)
+                    PopupManager.P.ShowPopup(EUtil.PopType.YesNo, EUtil.PopupID.EquipItem, LangData.Get("Text_Sticker"), LangData.Get("Text_433"), delegate(bool result)
                                                 {
                                                     if (result == true)
                                                     {

@@ -153,7 +153,7 @@ public class UIMasterInfo : MonoBehaviour {
             UITexture SkillTexture = ( MiddleSkill1.FindChild ( "SkillBox1" ).FindChild ( "Texture" ) ).GetComponent<UITexture> ();
             SkillTexture.gameObject.SetActive ( true );
             Texture tmp = Resources.Load ( "Image/MasterSkill/" + tMasterInfo.ActiveSkillIcon1 , typeof( Texture ) ) as Texture;
-            SkillTexture.mainTexture = tmp as Texture;
+            SkillTexture.mainTexture = tmp;
 
             SkillData.SkillInfo? aSkill = SkillData.I.GetSkill ( tMasterInfo.ActiveSkillIndex1 );
             // Buff and debuff skills, and a skill missing from the skill table, show no level; other
@@ -176,7 +176,7 @@ public class UIMasterInfo : MonoBehaviour {
             UITexture SkillTexture = ( MiddleSkill1.FindChild ( "SkillBox2" ).FindChild ( "Texture" ) ).GetComponent<UITexture> ();
             SkillTexture.gameObject.SetActive ( true );
             Texture tmp = Resources.Load ( "Image/MasterSkill/" + tMasterInfo.ActiveSkillIcon2 , typeof( Texture ) ) as Texture;
-            SkillTexture.mainTexture = tmp as Texture;
+            SkillTexture.mainTexture = tmp;
 
             SkillData.SkillInfo? aSkill = SkillData.I.GetSkill ( tMasterInfo.ActiveSkillIndex2 );
             if ( aSkill == null || aSkill.Value.attackType == EUtil.AttackType.BuffAttack || aSkill.Value.attackType == EUtil.AttackType.DeBuffAttack ) {

@@ -132,7 +132,7 @@ public class UIMasterSelect : MonoBehaviour {
             ( transform.FindChild ( "Active" ).FindChild ( "SkillBox1" ).FindChild ( "Label" ) ).gameObject.SetActive ( true );
             ( transform.FindChild ( "Active" ).FindChild ( "SkillSprite1" ) ).gameObject.SetActive ( true );
             Texture tmp = Resources.Load ( "Image/MasterSkill/" + tMasterInfo.ActiveSkillIcon1 , typeof( Texture ) ) as Texture;
-            Sprite.mainTexture = tmp as Texture;
+            Sprite.mainTexture = tmp;
 
             SkillData.SkillInfo? tSkillInfo = SkillData.I.GetSkill ( tMasterInfo.ActiveSkillIndex1 );
             if ( tSkillInfo != null ) {
@@ -163,7 +163,7 @@ public class UIMasterSelect : MonoBehaviour {
             ( transform.FindChild ( "Active" ).FindChild ( "SkillBox2" ).FindChild ( "Label" ) ).gameObject.SetActive ( true );
             ( transform.FindChild ( "Active" ).FindChild ( "SkillSprite2" ) ).gameObject.SetActive ( true );
             Texture tmp = Resources.Load ( "Image/MasterSkill/" + tMasterInfo.ActiveSkillIcon2 , typeof( Texture ) ) as Texture;
-            Sprite.mainTexture = tmp as Texture;
+            Sprite.mainTexture = tmp;
 
             SkillData.SkillInfo? tSkillInfo = SkillData.I.GetSkill ( tMasterInfo.ActiveSkillIndex2 );
             if ( tSkillInfo != null ) {

@@ -32,7 +32,7 @@ public class UIRandomInfo : MonoBehaviour
         Camera main = GameObject.Find("StickerEffect").transform.FindChild("GameObject").FindChild("Main Camera").camera;
 		// worldCamera is set only when Init has already assigned a target before Start runs;
 		// otherwise LateUpdate never moves the label.
-		if ((bool)target)
+		if (target)
 		{
             worldCamera = main;
 		}
