@@ -139,9 +139,6 @@ public class SceneFade : MonoBehaviour {
 
 				GUI.contentColor = Color.white;
 
-				float sw = Screen.width / 480.0f;
-				float sh = Screen.height / 800.0f;
-
 				GUI.Label(new Rect(360, 30, 100, 100), _innerText1);
 
 				GUI.contentColor = Color.yellow;

@@ -101,10 +101,6 @@ public class UIEventPopup : MonoBehaviour
         tDaily.FindChild("Label3").GetComponent<UILabel>().text = LangData.Get("Text_940");
         tDaily.FindChild("Label4").GetComponent<UILabel>().text = LangData.Get("Text_941");
 
-        // nWeek and wDay are computed but not used here. EndRecvDailyEventEffect uses the same
-        // split to find the slot for today.
-        int nWeek = Managers.I.UserInfo.DailyEventDay / 7;
-        int wDay = Managers.I.UserInfo.DailyEventDay % 7;
         for (int i = 0; i < 4; i++)
         {
             Transform tWeek = tDaily.FindChild(string.Format("Week{0}", i));

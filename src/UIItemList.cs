@@ -1392,17 +1392,6 @@ public class UIItemList : MonoBehaviour
         UserManager.HeroInfo hero = CFunc.GetUICM().SelectInfo;
         // item 장착중인 item 정보
         Item item = SingletonMono<Managers>.I.UserInfo.GetItem(itemAccount);
-        var inventory = SingletonMono<Managers>.I.UserInfo.Inventory;
-
-        // 헤더 히어로 정보
-        int hp = hero.Hp + (int)CFunc.GetAddValueFromHeroItem(hero, EUtil.ItemAbility.HP, inventory);
-        int attack = hero.Attack + (int)CFunc.GetAddValueFromHeroItem(hero, EUtil.ItemAbility.Attack, inventory);
-        int defence = hero.Defense + (int)CFunc.GetAddValueFromHeroItem(hero, EUtil.ItemAbility.Defence, inventory);
-        float cri = hero.CriticalPercent + CFunc.GetAddValueFromHeroItem(hero, EUtil.ItemAbility.CriPercent, inventory);
-        float cridmg = hero.CriticalDamage + CFunc.GetAddValueFromHeroItem(hero, EUtil.ItemAbility.CriDamage, inventory);
-        float crire = hero.CriticalResist + CFunc.GetAddValueFromHeroItem(hero, EUtil.ItemAbility.CriResist, inventory);
-        float avoid = hero.Avoid + CFunc.GetAddValueFromHeroItem(hero, EUtil.ItemAbility.Avoid, inventory);
-        float acc = hero.Accuracy + CFunc.GetAddValueFromHeroItem(hero, EUtil.ItemAbility.Accuracy, inventory);
 
         // 오버롭
         int osHp = (int)GetAddValueFromHeroItem(hero, EUtil.ItemAbility.HP, item);

@@ -80,8 +80,7 @@ public partial class WebManager : MonoBehaviour {
 
 	public void SendTownstate()
 	{
-		SocketJSONObject arg;
-		SocketJSONObject data = NewRequest("townstate", out arg);
+		SocketJSONObject data = NewRequest("townstate", out _);
 		if(CFunc.isWebLog) Debug.Log("SendTownstate!!!!!");
 		Emit("fromclient", data);
 	}

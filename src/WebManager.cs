@@ -398,46 +398,31 @@ public partial class WebManager : MonoBehaviour {
 				{
 					// GetAbility returns a nullable; .Value throws if the index is not in the
 					// local ability table.
-					var temp2 = ItemAbilityData.I.GetAbility(tmpIndex).Value;
-					var newAbilitySet   = new ItemAbilityData.AbilityInfo();
-					newAbilitySet = temp2;
-					itemInfo.AbilitySets.Add(newAbilitySet);
+					itemInfo.AbilitySets.Add(ItemAbilityData.I.GetAbility(tmpIndex).Value);
 				}
 
 				tmpIndex = int.Parse(ChangeList[i].GetField("StatAbilitySetIndex2").ToString());
 				if(tmpIndex != -1)
 				{
-					var temp2 = ItemAbilityData.I.GetAbility(tmpIndex).Value;
-					var newAbilitySet   = new ItemAbilityData.AbilityInfo();
-					newAbilitySet = temp2;
-					itemInfo.AbilitySets.Add(newAbilitySet);
+					itemInfo.AbilitySets.Add(ItemAbilityData.I.GetAbility(tmpIndex).Value);
 				}
 
 				tmpIndex = int.Parse(ChangeList[i].GetField("PassiveAbilitySetIndex1").ToString());
 				if(tmpIndex != -1)
 				{
-					var temp2 = ItemAbilityData.I.GetAbility(tmpIndex).Value;
-					var newAbilitySet   = new ItemAbilityData.AbilityInfo();
-					newAbilitySet = temp2;
-					itemInfo.PassiveAbilitySets.Add(newAbilitySet);
+					itemInfo.PassiveAbilitySets.Add(ItemAbilityData.I.GetAbility(tmpIndex).Value);
 				}
 
 				tmpIndex = int.Parse(ChangeList[i].GetField("PassiveAbilitySetIndex2").ToString());
 				if(tmpIndex != -1)
 				{
-					var temp2 = ItemAbilityData.I.GetAbility(tmpIndex).Value;
-					var newAbilitySet   = new ItemAbilityData.AbilityInfo();
-					newAbilitySet = temp2;
-					itemInfo.PassiveAbilitySets.Add(newAbilitySet);
+					itemInfo.PassiveAbilitySets.Add(ItemAbilityData.I.GetAbility(tmpIndex).Value);
 				}
 
 				tmpIndex = int.Parse(ChangeList[i].GetField("PassiveAbilitySetIndex3").ToString());
 				if(tmpIndex != -1)
 				{
-					var temp2 = ItemAbilityData.I.GetAbility(tmpIndex).Value;
-					var newAbilitySet   = new ItemAbilityData.AbilityInfo();
-					newAbilitySet = temp2;
-					itemInfo.PassiveAbilitySets.Add(newAbilitySet);
+					itemInfo.PassiveAbilitySets.Add(ItemAbilityData.I.GetAbility(tmpIndex).Value);
 				}
 
 				Managers.I.UserInfo.Inventory.Add(itemInfo);

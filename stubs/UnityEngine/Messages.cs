@@ -125,7 +125,6 @@ namespace UnityEngine
 					pick = methods[0];
 					Type pt = pick.GetParameters()[0].ParameterType;
 					arg = pt.IsValueType ? Activator.CreateInstance(pt) : null;
-					hasArg = true;
 				}
 				else
 				{
