@@ -102,13 +102,13 @@ public class UIMoney : MonoBehaviour
 
         if (iMode == 0)
         {
-            Vector3 A;
+            Vector3 pos;
 
-            A = startPos;
-            A.x = Mathf.Lerp(startPos.x, hPos.x , htimer);
-            A.y = Mathf.Lerp(startPos.y, hPos.y , htimer);
-            A.z = startPos.z;
-            transform.localPosition = A;
+            pos = startPos;
+            pos.x = Mathf.Lerp(startPos.x, hPos.x , htimer);
+            pos.y = Mathf.Lerp(startPos.y, hPos.y , htimer);
+            pos.z = startPos.z;
+            transform.localPosition = pos;
 
             // Unscaled time keeps the coin moving while the game is paused or slowed.
             htimer += Time.unscaledDeltaTime * Mode0Speed;
@@ -121,13 +121,13 @@ public class UIMoney : MonoBehaviour
         }
         else if( iMode == 1)
         {
-            Vector3 A = transform.localPosition;
+            Vector3 pos = transform.localPosition;
             // Lerp uses the current position and a growing t, so the coin eases in and reaches the
             // end once t is 1 or more.
-            A.x = Mathf.Lerp(A.x, EndPos.x, timer);
-            A.y = Mathf.Lerp(A.y, EndPos.y, timer);
-            A.z = Mathf.Lerp(A.z, EndPos.z, timer);
-            transform.localPosition = A;
+            pos.x = Mathf.Lerp(pos.x, EndPos.x, timer);
+            pos.y = Mathf.Lerp(pos.y, EndPos.y, timer);
+            pos.z = Mathf.Lerp(pos.z, EndPos.z, timer);
+            transform.localPosition = pos;
 
             timer += Time.unscaledDeltaTime * Mode1Speed;
 

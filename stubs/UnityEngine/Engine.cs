@@ -4,14 +4,14 @@
 //                                   Time (time 0, timeScale 1), Input, Screen (1280x720), physics layer pairs,
 //                                   Log, Sounds, Gui, loaded prefabs, Application callback/level name.
 //   Engine.Run(frames, deltaTime)   runs N frames: Start for new scripts, FixedUpdate (+ trigger
-//                                   messages) per fixed step, OnMouseDown/Drag/Up (MouseEvents.cs),
+//                                   messages) per fixed step, OnMouseDrag (MouseEvents.cs),
 //                                   Update, coroutines, LateUpdate,
 //                                   OnGUI (Gui record reset then filled), end-of-frame coroutines, deferred
 //                                   destroys. deltaTime = the real (unscaled) frame time.
 //   Engine.Key(key, down)           held state; GetKeyDown is true in the first frame after going down.
 //   Engine.Axis(name, value)        Input.GetAxis value.
 //   Engine.Mouse(pos, button0)      Input.mousePosition and mouse button 0.
-//   Engine.Touches(touches)         Input.touches for the next frame.
+//   Engine.Touches(touches)         Input.touchCount and GetTouch for the next frame.
 //   Engine.Pause(paused)            OnApplicationPause to every live script.
 //   Engine.Focus(focused)           OnApplicationFocus to every live script.
 //   Engine.Click(go)                go.SendMessage("OnClick") (NGUI's UIButton.OnClick sets UIButton.current).
