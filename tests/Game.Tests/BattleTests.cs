@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using P = EUtil.MobProperty;
 
-// Issue 7: the battle and world objects (jobs 15, 16, 18, 23, 27, 31, 32, 33) in the scene a battle holds.
+// The battle and world objects in the scene a battle holds.
 public class BattleTests : IDisposable
 {
 	const int UI = 5, EnemyMob = 9, Effect = 10;
@@ -192,10 +192,10 @@ public class BattleTests : IDisposable
 		Assert.True((expected - actual).magnitude < tolerance, expected + " != " + actual);
 	}
 
-	// ---- 15, 16: coin and card ------------------------------------------------------------------
+	// ---- coin and card ------------------------------------------------------------------
 
 	[Fact]
-	public void Job15_CoinRisesFliesToTheGoldButtonAndActsOnceOnArrival()
+	public void CoinRisesFliesToTheGoldButtonAndActsOnceOnArrival()
 	{
 		m.Battle.PlayGold = 12345;
 		Vector3[] spots = { new Vector3(1, 0, 2), new Vector3(-2, 0, 0), new Vector3(0, 0, 1) };
@@ -226,7 +226,7 @@ public class BattleTests : IDisposable
 	}
 
 	[Fact]
-	public void Job16_CardFliesToTheHudThenStartsTheBattleZoneUiAndCardEffectOnce()
+	public void CardFliesToTheHudThenStartsTheBattleZoneUiAndCardEffectOnce()
 	{
 		m.Battle.PlayGold = 2500;
 		UICard[] cards = { Make<UICard>(hud.transform.parent), Make<UICard>(hud.transform.parent), Make<UICard>(hud.transform.parent) };
@@ -254,7 +254,7 @@ public class BattleTests : IDisposable
 
 	// Without a layer the main camera places coin and card over the point; under a scaled panel they rise from there.
 	[Fact]
-	public void Job15_16_WithoutALayerUnderAScaledPanel()
+	public void CoinAndCardWithoutALayerUnderAScaledPanel()
 	{
 		Transform panel = Child(hud.transform.parent, "Panel").transform;
 		panel.localScale = new Vector3(0.5f, 0.5f, 0.5f);
@@ -270,10 +270,10 @@ public class BattleTests : IDisposable
 			Assert.True(now.y > from.y && (now - from).magnitude < 0.2f, from + " -> " + now);
 	}
 
-	// ---- 18: the targeted enemy's panel -----------------------------------------------------------
+	// ---- the targeted enemy's panel -----------------------------------------------------------
 
 	[Fact]
-	public void Job18_MobInfoShowsTheTargetWithItsFallingBarAndHidesAfterItsTime()
+	public void MobInfoShowsTheTargetWithItsFallingBarAndHidesAfterItsTime()
 	{
 		m.Battle.MainBattleType = EUtil.BattleType.Dungeon;
 		Body a = Fighter(null, "Slime", new Vector3(0, 0, 3), 4, P.Water);
@@ -346,10 +346,10 @@ public class BattleTests : IDisposable
 		Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(UIMobInfo)));
 	}
 
-	// ---- 23: HP bars over the enemies ---------------------------------------------------------------
+	// ---- HP bars over the enemies ---------------------------------------------------------------
 
 	[Fact]
-	public void Job23_GaugebarTracksItsEnemyHpBuffsAndPropertyUntilHpZero()
+	public void GaugebarTracksItsEnemyHpBuffsAndPropertyUntilHpZero()
 	{
 		BattleMap(P.Water);
 		Body[] mobs = Zone(true, 1, 2);
@@ -438,10 +438,10 @@ public class BattleTests : IDisposable
 		Assert.All(bars, g => Assert.DoesNotContain(true, icons(g)));
 	}
 
-	// ---- 27: name labels over the sticker scene ---------------------------------------------------
+	// ---- name labels over the sticker scene ---------------------------------------------------
 
 	[Fact]
-	public void Job27_RandomInfoLabelFollowsItsTargetThroughTheCameras()
+	public void RandomInfoLabelFollowsItsTargetThroughTheCameras()
 	{
 		GameObject sticker = new GameObject("StickerEffect");
 		sticker.layer = Effect;
@@ -465,10 +465,10 @@ public class BattleTests : IDisposable
 		Assert.Equal(Vector3.zero, labels[2].transform.localPosition);
 	}
 
-	// ---- 31: the fight zone ------------------------------------------------------------------------
+	// ---- the fight zone ------------------------------------------------------------------------
 
 	[Fact]
-	public void Job31_ZoneTurnsWhileRunningAndTheBattleInfoButtonIsLockedMeanwhile()
+	public void ZoneTurnsWhileRunningAndTheBattleInfoButtonIsLockedMeanwhile()
 	{
 		UIButton info = hud.Battleinfobtn.GetComponent<UIButton>();
 		ZoneSetting[] zones = { new GameObject("Zone0").AddComponent<ZoneSetting>(), new GameObject("Zone1").AddComponent<ZoneSetting>() };
@@ -500,10 +500,10 @@ public class BattleTests : IDisposable
 		Assert.True(Mathf.Abs(Quaternion.Dot(zones[1].transform.rotation, Quaternion.AngleAxis(-60, Vector3.right))) > 0.9999f);
 	}
 
-	// ---- 32: the party entering triggers ----------------------------------------------------------
+	// ---- the party entering triggers ----------------------------------------------------------
 
 	[Fact]
-	public void Job32_BattleTriggerStartsTheBattleOfTheZoneAndMovesToTheNext()
+	public void BattleTriggerStartsTheBattleOfTheZoneAndMovesToTheNext()
 	{
 		m.Battle.MainBattleType = EUtil.BattleType.AI;
 		CFunc.eGameMode = EUtil.GameMode.Run;
@@ -636,7 +636,7 @@ public class BattleTests : IDisposable
 		Assert.False(Trigger(0).activeSelf);
 	}
 
-	// ---- 33: the orbit camera -------------------------------------------------------------------------
+	// ---- the orbit camera -------------------------------------------------------------------------
 
 	// Where the camera settles: behind the focal point (target + its rotation * offset) along (yaw, pitch) at the distance.
 	static Vector3 Settled(Transform target, Vector3 preset, Vector3 offset)
@@ -645,7 +645,7 @@ public class BattleTests : IDisposable
 	}
 
 	[Fact]
-	public void Job33_CameraFollowsItsTargetWithTheRunPreset()
+	public void CameraFollowsItsTargetWithTheRunPreset()
 	{
 		BattleMap(P.Water, P.Fire);
 		Transform center = pnode.transform.FindChild("Center");

@@ -5,8 +5,8 @@ using System.Text;
 using UnityEngine;
 using Xunit;
 
-// Issue 2: the game-data tables (job 2), achievement progress (3), the word filter (4), the
-// singletons (5), UIViewport (28) and SpinMouse (30).
+// The game-data tables, achievement progress, the word filter, the singletons, UIViewport and
+// SpinMouse.
 public class DataTests
 {
 	public DataTests()
@@ -62,7 +62,7 @@ public class DataTests
 	}
 
 	[Fact]
-	public void Job2_AchievementData_KeysByIndexColumn()
+	public void AchievementData_KeysByIndexColumn()
 	{
 		LoadAchievements();
 		AchievementData t = AchievementData.I;
@@ -74,7 +74,7 @@ public class DataTests
 	}
 
 	[Fact]
-	public void Job2_BuffData_GetBuffInfo_KeysByRowPosition()
+	public void BuffData_GetBuffInfo_KeysByRowPosition()
 	{
 		BuffData.szData = Table(BuffCols,
 			"Index=11,Name=Rage,BuffType=1,Condition1_Count=-1,Target2_MainType=2,Targe2t_SubType=3,AddType1=1,AttributeType1=2,AddValue1=1.5,TurnCnt=3,Desc=Angry,Icon=4",
@@ -91,7 +91,7 @@ public class DataTests
 	}
 
 	[Fact]
-	public void Job2_CaptureData_KeysByRowPosition()
+	public void CaptureData_KeysByRowPosition()
 	{
 		CaptureData.szData = Table(CapCols, "Index=40,Base=0.5,Coefficient=1.25,Max=3", "Index=41,Base=2,Coefficient=0,Max=8");
 		IDictionary<int, CaptureData.CaptureInfo> rows = CaptureData.I.CaptureInfos;
@@ -101,7 +101,7 @@ public class DataTests
 	}
 
 	[Fact]
-	public void Job2_DailyDungeonData_GetDungeon()
+	public void DailyDungeonData_GetDungeon()
 	{
 		DailyDungeonData.szData = Table("Index,Symbol,DungeonName,DungeonDesc,Easy_Mapimage,Easy_MapIndex,Easy_ClearGold,Easy_RewardIndex,"
 			+ "Normal_Mapimage,Normal_MapIndex,Normal_ClearGold,Normal_RewardIndex,Hard_Mapimage,Hard_MapIndex,Hard_ClearGold,Hard_RewardIndex,MasterSkillPoint",
@@ -116,7 +116,7 @@ public class DataTests
 	}
 
 	[Fact]
-	public void Job2_DailyEventRewardData_GetRewardItem()
+	public void DailyEventRewardData_GetRewardItem()
 	{
 		DailyEventRewardData.szData = Table("Index,Prize_Type,Prize_SubIndex,Prize_Values,Prize_ReceiveType",
 			"Index=1,Prize_Type=0,Prize_Values=500", "Index=2,Prize_Type=1,Prize_SubIndex=6,Prize_Values=30,Prize_ReceiveType=1");
@@ -131,7 +131,7 @@ public class DataTests
 	}
 
 	[Fact]
-	public void Job2_BattlePosAdvantageData_UnknownPositionGivesNullAndZero()
+	public void BattlePosAdvantageData_UnknownPositionGivesNullAndZero()
 	{
 		BattlePosAdvantageData.szData = Table("PositionIndex,ProbabilityBeAttacted,DamageBonus,DefenceBonus,StaminaBonus",
 			"PositionIndex=0,ProbabilityBeAttacted=40,DamageBonus=1.2,DefenceBonus=0.9,StaminaBonus=1",
@@ -161,7 +161,7 @@ public class DataTests
 	}
 
 	[Fact]
-	public void Job3_AchievementProgress()
+	public void AchievementProgress()
 	{
 		LoadAchievements();
 		AchievementData t = AchievementData.I;
@@ -203,7 +203,7 @@ public class DataTests
 	}
 
 	[Fact]
-	public void Job4_WordFilter()
+	public void WordFilter()
 	{
 		DData.Set("1", "bad");
 		DData.Set("2", "worse");
@@ -225,7 +225,7 @@ public class DataTests
 	}
 
 	[Fact]
-	public void Job5_SingletonCode_InstallOnceReleaseOnce()
+	public void SingletonCode_InstallOnceReleaseOnce()
 	{
 		T2Code a = T2Code.Instance;
 		Assert.Same(a, T2Code.Instance);
@@ -239,7 +239,7 @@ public class DataTests
 	}
 
 	[Fact]
-	public void Job5_SingletonMono_FoundInScene()
+	public void SingletonMono_FoundInScene()
 	{
 		T2Scene placed = new GameObject("Placed").AddComponent<T2Scene>();
 		Assert.Same(placed, T2Scene.I);
@@ -251,7 +251,7 @@ public class DataTests
 	}
 
 	[Fact]
-	public void Job5_SingletonMono_LoadedFromMgr()
+	public void SingletonMono_LoadedFromMgr()
 	{
 		T2Loaded loaded = T2Loaded.I;
 		Assert.Equal("T2Loaded", loaded.gameObject.name);
@@ -273,7 +273,7 @@ public class DataTests
 	}
 
 	[Fact]
-	public void Job28_UIViewport_FollowsCorners()
+	public void UIViewport_FollowsCorners()
 	{
 		MainCamera(true);
 		float w = 5f * Screen.width / Screen.height;
@@ -303,7 +303,7 @@ public class DataTests
 	}
 
 	[Fact]
-	public void Job30_SpinMouse_DragTurnsAboutY()
+	public void SpinMouse_DragTurnsAboutY()
 	{
 		MainCamera(false);
 		GameObject box = new GameObject("Box");

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static TestKit;
 
-// Issue 5: screens (jobs 12, 13, 14, 17, 19, 20, 21, 22) on blank prefabs, with tables made here.
+// The screens on blank prefabs, with tables made here.
 public class ScreenTests : IDisposable
 {
 	Managers m;
@@ -77,7 +77,7 @@ public class ScreenTests : IDisposable
 		Engine.Run();
 	}
 
-	// Job 12: holding the month button shows the pass's remaining time; letting go hides it.
+	// Holding the month button shows the pass's remaining time; letting go hides it.
 	[Fact]
 	public void MonthListener()
 	{
@@ -99,7 +99,7 @@ public class ScreenTests : IDisposable
 		Assert.Equal("Time left: 0d 00:00:59", Text(l.infobox.transform, "Label1"));
 	}
 
-	// Job 13: the one-line message shows its text under the UI; (false) removes it.
+	// The one-line message shows its text under the UI; (false) removes it.
 	[Fact]
 	public void MsgLabel()
 	{
@@ -128,7 +128,7 @@ public class ScreenTests : IDisposable
 		Assert.Null(Find<UIMsgLabel>());
 	}
 
-	// Job 14: the Ohoo popup shows its texts; "decide" closes it.
+	// The Ohoo popup shows its texts; "decide" closes it.
 	[Fact]
 	public void GetOhooPopup()
 	{
@@ -173,7 +173,7 @@ public class ScreenTests : IDisposable
 		return UICardEnchantMenu.GetInst();
 	}
 
-	// Job 17: the card training menu's buttons follow the selected card and send their commands.
+	// The card training menu's buttons follow the selected card and send their commands.
 	[Fact]
 	public void CardEnchantMenu()
 	{
@@ -192,7 +192,7 @@ public class ScreenTests : IDisposable
 		Assert.NotNull(Find<UIQuestionPopup>());
 	}
 
-	// Job 17 branches: level below max, rating and level cap, transcendence cap, slots; each
+	// The branches: level below max, rating and level cap, transcendence cap, slots; each
 	// command; a disabled button sends nothing; no tip once tutorial 4 is cleared.
 	[Fact]
 	public void CardEnchantMenuButtons()
@@ -224,7 +224,7 @@ public class ScreenTests : IDisposable
 		return Enumerable.Range(0, 5).Select(n => Text(p, "bg3/" + column + "/Label" + n)).ToArray();
 	}
 
-	// Job 19: a card at max level shows its card, stars and stats before and after; closing with
+	// A card at max level shows its card, stars and stats before and after; closing with
 	// the first-20 flag opens the Ohoo popup.
 	[Fact]
 	public void MaxLevelPopup()
@@ -250,7 +250,7 @@ public class ScreenTests : IDisposable
 		Assert.Equal(new[] { "Congratulations!", "Ohoo x 50", "OK" }, new[] { Text(o, "Label1"), Text(o, "Label3"), Text(o.gDecide.transform, "Label") });
 	}
 
-	// Job 19 branches: red only at the basic cap, no Ohoo popup without the flag,
+	// The branches: red only at the basic cap, no Ohoo popup without the flag,
 	// the effect hidden under the assignment popup; an unknown card leaves the popup blank.
 	[Fact]
 	public void MaxLevelPopupCases()
@@ -292,7 +292,7 @@ public class ScreenTests : IDisposable
 		return CFunc.GetUI3DPoint();
 	}
 
-	// Job 20: the selected master's name, model, skills (level or hidden) and passives; a skill box
+	// The selected master's name, model, skills (level or hidden) and passives; a skill box
 	// shows its description; ChangeMasterBtn commands the master select screen.
 	[Fact]
 	public void MasterInfo()
@@ -327,7 +327,7 @@ public class ScreenTests : IDisposable
 		Assert.True(UIMasterSelect.GetActive());
 	}
 
-	// Job 20 branches: an empty skill slot hides its box and its tap does nothing, the level is the
+	// The branches: an empty skill slot hides its box and its tap does nothing, the level is the
 	// user's below the cap, the second box's popup stands right, a refresh keeps one model and
 	// closing removes it.
 	[Fact]
@@ -362,7 +362,7 @@ public class ScreenTests : IDisposable
 		Assert.False(UIMasterInfo.GetActive());
 	}
 
-	// Jobs 20, 21: a master whose skills the skill table lacks still fills both screens, with no level.
+	// A master whose skills the skill table lacks still fills both screens, with no level.
 	[Fact]
 	public void MasterSkillsMissingFromTheTable()
 	{
@@ -393,7 +393,7 @@ public class ScreenTests : IDisposable
 		return Shown(s, "LeftSlotBtn") + " " + Shown(s, "RightSlotBtn") + " " + Point().localPosition.x + " " + Text(s, "Name");
 	}
 
-	// Job 21: the carousel of owned masters; arrows move it and the panels follow; SelectBtn sends
+	// The carousel of owned masters; arrows move it and the panels follow; SelectBtn sends
 	// the choice and the server's answer becomes the selected master.
 	[Fact]
 	public void MasterSelect()
@@ -426,7 +426,7 @@ public class ScreenTests : IDisposable
 		Assert.Equal(3, GameServer.I.SelectMaster);
 	}
 
-	// Job 21 branches: drags step once past MoveNext (a drag end drops a partial one), arrows and
+	// The branches: drags step once past MoveNext (a drag end drops a partial one), arrows and
 	// drags stop at both ends, skill boxes toggle the description popup on their side, a master
 	// the server does not know shows its error and keeps the selection, closing removes the models.
 	[Fact]
@@ -483,7 +483,7 @@ public class ScreenTests : IDisposable
 		return Shown(e, "LeftSlotBtn") + " " + Shown(e, "RightSlotBtn") + " " + e.transform.FindChild("EvolutionScroll").position.x + " " + Point().position.x;
 	}
 
-	// Job 22: a mob's evolution stages with names, stars and material costs, the missing first
+	// A mob's evolution stages with names, stars and material costs, the missing first
 	// stage skipped; arrows and drags move between the reachable stages.
 	[Fact]
 	public void EvolutionInfo()
@@ -512,7 +512,7 @@ public class ScreenTests : IDisposable
 		Assert.Equal("True False -2.25 -24", Stages(e));
 	}
 
-	// Job 22 branches: drags stop at both ends and a drag end drops a partial one; a mob on no
+	// The branches: drags stop at both ends and a drag end drops a partial one; a mob on no
 	// evolution line shows no stage; closing removes the models.
 	[Fact]
 	public void EvolutionInfoEnds()

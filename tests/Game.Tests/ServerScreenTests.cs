@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using static TestKit;
 
-// Issue 6: screens that talk to the server (jobs 24-26) over the socket stand-in to the game-server stand-in.
+// The screens that talk to the server, over the socket stand-in to the game-server stand-in.
 public class ServerScreenTests : IDisposable
 {
 	const int Me = 7;
@@ -94,7 +94,7 @@ public class ServerScreenTests : IDisposable
 		Engine.Run((int)Math.Ceiling(seconds * 60) + 1);
 	}
 
-	// ---- job 24: UIQuickBattlePopup ----------------------------------------------------------
+	// ---- UIQuickBattlePopup ----------------------------------------------------------
 
 	UIQuickBattlePopup OpenQuick(int chapter, int dungeon)
 	{
@@ -105,7 +105,7 @@ public class ServerScreenTests : IDisposable
 		return UIQuickBattlePopup.GetInst();
 	}
 
-	// Job 24 as the program joins it: start view, "yes" sends the clear, the answer fills the result
+	// From its start: start view, "yes" sends the clear, the answer fills the result
 	// view; a level-up plays its effect and three rewards of different kinds appear one by one.
 	[Fact]
 	public void QuickBattleClears()
@@ -157,7 +157,7 @@ public class ServerScreenTests : IDisposable
 		Assert.Equal(3, rs.FindChild("RewardItem").Cast<Transform>().Count(t => t.name == "effect"));
 	}
 
-	// Job 24: too few action points closes the popup and offers the charge shop (its "yes" commands the
+	// Too few action points closes the popup and offers the charge shop (its "yes" commands the
 	// shop's charge tab); no tickets closes it with the notice; neither sends a request; "no" closes.
 	[Fact]
 	public void QuickBattleRefusals()
@@ -190,7 +190,7 @@ public class ServerScreenTests : IDisposable
 		Assert.Null(UnityEngine.Object.FindObjectOfType<UIQuickBattlePopup>());
 	}
 
-	// Job 24: with event bonuses, one reward (by mail) and no level-up, the empty slots show closed and
+	// With event bonuses, one reward (by mail) and no level-up, the empty slots show closed and
 	// "yes" enabled at once after the first; "Again" sends another clear, which the server refuses (the
 	// client counted a ticket the server no longer has): the error shows over the kept result.
 	[Fact]
@@ -226,7 +226,7 @@ public class ServerScreenTests : IDisposable
 		Assert.Equal((2, 30), (m.UserInfo.ClearTicket, m.UserInfo.Exp));
 	}
 
-	// ---- job 25: UIEventPopup ----------------------------------------------------------------
+	// ---- UIEventPopup ----------------------------------------------------------------
 
 	static string D(DateTime t)
 	{
@@ -267,7 +267,7 @@ public class ServerScreenTests : IDisposable
 		return UIEventPopup.GetInst();
 	}
 
-	// Job 25 as the program joins it: the enabled notices listed with their state from the dates, the
+	// From its start: the enabled notices listed with their state from the dates, the
 	// first selected with its detail in lines; clicking another shows that one; the selected again, nothing.
 	[Fact]
 	public void EventNotices()
@@ -308,7 +308,7 @@ public class ServerScreenTests : IDisposable
 		Assert.Equal(0.6f, p.scrollbar.value);
 	}
 
-	// Job 25: the calendar with today's new gift: past days checked, today's check waits for the stamp,
+	// The calendar with today's new gift: past days checked, today's check waits for the stamp,
 	// which ends in the check; values and tips per day; both tabs; closing clears the gift flag, so the
 	// next opening checks up to today at once.
 	[Fact]
@@ -360,7 +360,7 @@ public class ServerScreenTests : IDisposable
 		Assert.Equal(("Week 2", "x2"), (Label(p.tDaily, "Week1/Label"), Label(p.tDaily, "Week0/Reward3/Value")));
 	}
 
-	// ---- job 26: UIItemList ------------------------------------------------------------------
+	// ---- UIItemList ------------------------------------------------------------------
 
 	static ItemAbilityData.AbilityInfo A(EUtil.ItemAbility stat, EUtil.ItemAddType type, float value, int rarity)
 	{
@@ -465,7 +465,7 @@ public class ServerScreenTests : IDisposable
 		Engine.Run();
 	}
 
-	// Job 26 as the program joins it: the hero's stats with its sticker's bonus, its two slots, the bag in
+	// From its start: the hero's stats with its sticker's bonus, its two slots, the bag in
 	// rows of three by rating; Equip on a card, then the empty slot, "yes": the answer equips it.
 	[Fact]
 	public void StickersEquip()
@@ -506,7 +506,7 @@ public class ServerScreenTests : IDisposable
 		Assert.Equal(6, m.UserInfo.Inventory.Count);
 	}
 
-	// Job 26: a row filled again, as a scrolling list reuses it, shows only what its new stickers hold and
+	// A row filled again, as a scrolling list reuses it, shows only what its new stickers hold and
 	// keeps one handler on its buttons.
 	[Fact]
 	public void StickersRowRefilled()
@@ -523,7 +523,7 @@ public class ServerScreenTests : IDisposable
 		Assert.Single(cards[0].FindChild("SellBtn").GetComponent<UIButton>().onClick);
 	}
 
-	// Job 26: a filter keeps its category and marks its button; the rating button turns the order
+	// A filter keeps its category and marks its button; the rating button turns the order
 	// both ways; the tip button shows tip 9.
 	[Fact]
 	public void StickersFilterAndOrder()
@@ -552,7 +552,7 @@ public class ServerScreenTests : IDisposable
 		Assert.Equal("Text_TutorialDesc_9", Label(UnityEngine.Object.FindObjectOfType<UITutorialDescPopup>().transform, "Desc"));
 	}
 
-	// Job 26: a tap on a card selects it and previews what it adds; a slide is no tap; "no" to an equip
+	// A tap on a card selects it and previews what it adds; a slide is no tap; "no" to an equip
 	// drops equip mode; equipping into the used slot replaces its sticker, which the answer removes.
 	[Fact]
 	public void StickersPreviewAndReplace()
@@ -592,7 +592,7 @@ public class ServerScreenTests : IDisposable
 		Assert.Equal("905,904,902 906,-1,-1 | 905,904,902 906,-1,-1", Rows(l));
 	}
 
-	// Job 26: a worn sticker's slot shows its details (again: hides them); unequipping it costs Ohoo and
+	// A worn sticker's slot shows its details (again: hides them); unequipping it costs Ohoo and
 	// returns it to the bag; unequip with no slot chosen only tells so; selling a card's sticker pays gold.
 	[Fact]
 	public void StickersUnequipAndSell()

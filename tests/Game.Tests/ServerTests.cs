@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 using static TestKit;
 
-// Issue 4: WebManager's server messages (jobs 6-11) over the socket stand-in to the game-server stand-in.
+// WebManager's server messages over the socket stand-in to the game-server stand-in.
 public class ServerTests : IDisposable
 {
 	const int Me = 7;
@@ -78,7 +78,7 @@ public class ServerTests : IDisposable
 		return data;
 	}
 
-	// Job 6: the answer sets SelectDungeon and commands the battle-ready screen; a closed day shows the error.
+	// The answer sets SelectDungeon and commands the battle-ready screen; a closed day shows the error.
 	[Fact]
 	public void DailyDungeonIndex()
 	{
@@ -108,7 +108,7 @@ public class ServerTests : IDisposable
 		Assert.False(LoadingShown());
 	}
 
-	// Job 7: a free id links and reloads the open friend list; one linked elsewhere shows the notice.
+	// A free id links and reloads the open friend list; one linked elsewhere shows the notice.
 	[Fact]
 	public void FacebookLogin()
 	{
@@ -146,7 +146,7 @@ public class ServerTests : IDisposable
 		Assert.Equal("Facebook: The request was not valid.", PopupMsg());
 	}
 
-	// Job 8: each coupon is taken once; a reused or unknown one shows its error.
+	// Each coupon is taken once; a reused or unknown one shows its error.
 	[Fact]
 	public void Coupon()
 	{
@@ -171,7 +171,7 @@ public class ServerTests : IDisposable
 		Assert.False(LoadingShown());
 	}
 
-	// Job 9: only a kick naming this account opens the popup, with its reason.
+	// Only a kick naming this account opens the popup, with its reason.
 	[Fact]
 	public void Kick()
 	{
@@ -185,7 +185,7 @@ public class ServerTests : IDisposable
 		Assert.Equal("This account has signed in on another device.", Label(popup.transform, "Desc"));
 	}
 
-	// Job 10: ChangeExp with and without ChangeExp, level-up content flags, LevelUpInfo present or absent.
+	// ChangeExp with and without ChangeExp, level-up content flags, LevelUpInfo present or absent.
 	[Fact]
 	public void ChangeExpBranches()
 	{
@@ -216,7 +216,7 @@ public class ServerTests : IDisposable
 		Assert.Equal(1, u.IsContent.Count(c => c));
 	}
 
-	// Job 10: the review flag on every fifth level reached by a level-up, unless the player opted out.
+	// The review flag on every fifth level reached by a level-up, unless the player opted out.
 	[Fact]
 	public void ReviewOnFifthLevel()
 	{
@@ -235,7 +235,7 @@ public class ServerTests : IDisposable
 		Assert.False(m.Stage.IsShowReview);
 	}
 
-	// Job 11: every ChangeList kind is applied as a total; an unknown kind is skipped; mail rewards flag the post.
+	// Every ChangeList kind is applied as a total; an unknown kind is skipped; mail rewards flag the post.
 	[Fact]
 	public void RewardItemsEveryKind()
 	{
@@ -277,7 +277,7 @@ public class ServerTests : IDisposable
 		Assert.Equal(EUtil.ItemAddType.PercentInc, it.PassiveAbilitySets[0].AddType);
 	}
 
-	// Job 11: without both lists nothing is applied and the answer is null.
+	// Without both lists nothing is applied and the answer is null.
 	[Fact]
 	public void RewardItemsMissingList()
 	{
@@ -287,7 +287,7 @@ public class ServerTests : IDisposable
 		Assert.Contains("Not Find RewardList, ChangeList", Engine.Log);
 	}
 
-	// Job 11: a card whose mob is not in the local table is skipped and the later changes still apply.
+	// A card whose mob is not in the local table is skipped and the later changes still apply.
 	[Fact]
 	public void RewardItemsUnknownMobCard()
 	{

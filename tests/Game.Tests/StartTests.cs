@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static TestKit;
 
-// Issue 3: game start (job 1, Managers as Unity's first scene creates it) and SceneFade (job 29).
+// Game start (Managers as Unity's first scene creates it) and SceneFade.
 public class StartTests : IDisposable
 {
 	public StartTests()
