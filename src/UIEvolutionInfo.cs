@@ -173,8 +173,8 @@ public class UIEvolutionInfo : MonoBehaviour
 
                 tInfo.FindChild("Label").GetComponent<UILabel>().text = config.Value.Material1_Quantity.ToString();
 
-                Texture tInvenItemImg2 = Resources.Load("Image/RewardIcon/" + config.Value.Material1_Type.ToString(), typeof(Texture)) as Texture;
-                tInfo.FindChild("Texture").GetComponent<UITexture>().mainTexture = tInvenItemImg2;
+                Texture tMaterialImg = Resources.Load("Image/RewardIcon/" + config.Value.Material1_Type.ToString(), typeof(Texture)) as Texture;
+                tInfo.FindChild("Texture").GetComponent<UITexture>().mainTexture = tMaterialImg;
             }
             else
             {

@@ -9,7 +9,7 @@ public class UIGaugebar : MonoBehaviour
 	[HideInInspector]
 	public GameObject target;
 
-	UISlider	s;
+	UISlider	slider;
 
 	public float progressSpeed = 2.0f;
 	
@@ -39,7 +39,7 @@ public class UIGaugebar : MonoBehaviour
 	private bool isFirst = false;
 	void Start()
 	{
-		s = GetComponent<UISlider>();
+		slider = GetComponent<UISlider>();
 		if (target)
 		{
 			worldCamera = NGUITools.FindCameraForLayer(target.layer);
@@ -93,7 +93,7 @@ public class UIGaugebar : MonoBehaviour
 			fScale = effect_dummy_top.transform.parent.localScale.y;
 		}
 		Vector3 vTargetPos = target.transform.position;
-		if (s)
+		if (slider)
 		{
 			vTargetPos.y = target.transform.position.y + vPos.y * fScale + fAddHeight;
 
@@ -109,7 +109,7 @@ public class UIGaugebar : MonoBehaviour
 	}
 	public void Delete()
 	{
-		s = null;
+		slider = null;
 		worldCamera = null;
 		guiCamera = null;
 	}
@@ -205,7 +205,7 @@ public class UIGaugebar : MonoBehaviour
 
 		Vector3 vTargetPos = target.transform.position;
 
-		if (s)
+		if (slider)
 		{
 			// set hp
 			float fHP = target.GetComponent<Body>().Stat.HP;
@@ -235,7 +235,7 @@ public class UIGaugebar : MonoBehaviour
 			pos.z = 0.0f;
 			transform.position = pos;
 
-			float f = s.value;
+			float f = slider.value;
 			// Slider eases toward the ratio at progressSpeed per second, so at 2.0 a full drain
 			// takes half a second; Min/Max stop overshoot.
 			if (f != fFinalValue)
@@ -250,7 +250,7 @@ public class UIGaugebar : MonoBehaviour
 					f -= (progressSpeed * Time.deltaTime);
 					f = Mathf.Max(fFinalValue, f);
 				}
-				s.value = Mathf.Clamp(f, 0.0f, 1.0f);
+				slider.value = Mathf.Clamp(f, 0.0f, 1.0f);
 			}
 
 			SetIncompatible();

@@ -200,10 +200,10 @@ public class UIMobInfo : MonoBehaviour
     }
 
     /// <summary>
-    /// f is damage about to land, so the target fraction is (HP - f) / MaxHP, e.g. (800 - 200) /
+    /// The damage is about to land, so the target fraction is (HP - damage) / MaxHP, e.g. (800 - 200) /
     /// 1000 = 0.6; for a new target the bar starts at the current HP and then falls.
     /// </summary>
-    public static void Visible(Body b, float f, bool checkTime = true)
+    public static void Visible(Body b, float damage, bool checkTime = true)
     {
 
 		UIMobInfo mobInfo = UIMobInfo.Instance;
@@ -216,7 +216,7 @@ public class UIMobInfo : MonoBehaviour
 		// as they were.
 		if(mobInfo._targetBody == b)
         {
-            mobInfo._fMonsterHP = (b.Stat.HP - f) / b.Stat.MaxHP;
+            mobInfo._fMonsterHP = (b.Stat.HP - damage) / b.Stat.MaxHP;
             mobInfo._VisbleTime = 2.0f;
         }
         else
@@ -226,7 +226,7 @@ public class UIMobInfo : MonoBehaviour
             mobInfo._TickTime = 0.0f;
             mobInfo._targetBody = b;
 
-            mobInfo._fMonsterHP = (b.Stat.HP - f) / b.Stat.MaxHP;
+            mobInfo._fMonsterHP = (b.Stat.HP - damage) / b.Stat.MaxHP;
             mobInfo._fMonInit = b.Stat.HP / b.Stat.MaxHP;
             
             mobInfo.transform.FindChild("property").GetComponent<UISprite>().spriteName = CFunc.GetMobPropertyTexture(b.Stat.MyData.eProperty);
