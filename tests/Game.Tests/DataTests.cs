@@ -11,9 +11,9 @@ public class DataTests
 {
 	public DataTests()
 	{
-		T2Scene.ReleaseInstance();
-		T2Loaded.ReleaseInstance();
-		T2Code.ReleaseInstance();
+		TestSceneSingleton.ReleaseInstance();
+		TestLoadedSingleton.ReleaseInstance();
+		TestCodeSingleton.ReleaseInstance();
 		Engine.Reset();
 		AchievementData.Delete();
 		BuffData.Delete();
@@ -22,7 +22,7 @@ public class DataTests
 		BattlePosAdvantageData.Delete();
 		DailyEventRewardData.I.Delete();
 		DData.Words = new Hashtable();
-		T2Code.Installs = T2Code.Releases = T2Scene.Installs = T2Scene.Releases = T2Loaded.Installs = T2Loaded.Releases = 0;
+		TestCodeSingleton.Installs = TestCodeSingleton.Releases = TestSceneSingleton.Installs = TestSceneSingleton.Releases = TestLoadedSingleton.Installs = TestLoadedSingleton.Releases = 0;
 	}
 
 	// Rows as given: each "Col=value,Col=value" (columns left out hold "0").
@@ -227,39 +227,39 @@ public class DataTests
 	[Fact]
 	public void SingletonCode_InstallOnceReleaseOnce()
 	{
-		T2Code a = T2Code.Instance;
-		Assert.Same(a, T2Code.Instance);
+		TestCodeSingleton a = TestCodeSingleton.Instance;
+		Assert.Same(a, TestCodeSingleton.Instance);
 		Assert.Same(a, a.SeenInInstall);
-		Assert.Equal(1, T2Code.Installs);
-		T2Code.ReleaseInstance();
-		T2Code.ReleaseInstance();
-		Assert.Equal((1, false), (T2Code.Releases, T2Code.IsInstance));
-		Assert.NotSame(a, T2Code.Instance);
-		Assert.Equal(2, T2Code.Installs);
+		Assert.Equal(1, TestCodeSingleton.Installs);
+		TestCodeSingleton.ReleaseInstance();
+		TestCodeSingleton.ReleaseInstance();
+		Assert.Equal((1, false), (TestCodeSingleton.Releases, TestCodeSingleton.IsInstance));
+		Assert.NotSame(a, TestCodeSingleton.Instance);
+		Assert.Equal(2, TestCodeSingleton.Installs);
 	}
 
 	[Fact]
 	public void SingletonMono_FoundInScene()
 	{
-		T2Scene placed = new GameObject("Placed").AddComponent<T2Scene>();
-		Assert.Same(placed, T2Scene.I);
-		Assert.Same(placed, T2Scene.I);
-		Assert.Equal(1, T2Scene.Installs);
-		T2Scene.ReleaseInstance();
+		TestSceneSingleton placed = new GameObject("Placed").AddComponent<TestSceneSingleton>();
+		Assert.Same(placed, TestSceneSingleton.I);
+		Assert.Same(placed, TestSceneSingleton.I);
+		Assert.Equal(1, TestSceneSingleton.Installs);
+		TestSceneSingleton.ReleaseInstance();
 		Assert.True(placed == null);
-		Assert.Equal((1, false), (T2Scene.Releases, T2Scene.IsInstance));
+		Assert.Equal((1, false), (TestSceneSingleton.Releases, TestSceneSingleton.IsInstance));
 	}
 
 	[Fact]
 	public void SingletonMono_LoadedFromMgr()
 	{
-		T2Loaded loaded = T2Loaded.I;
-		Assert.Equal("T2Loaded", loaded.gameObject.name);
-		Assert.Equal(1, T2Loaded.Installs);
+		TestLoadedSingleton loaded = TestLoadedSingleton.I;
+		Assert.Equal("TestLoadedSingleton", loaded.gameObject.name);
+		Assert.Equal(1, TestLoadedSingleton.Installs);
 		Object.DestroyImmediate(loaded.gameObject);
-		Assert.Equal((1, false), (T2Loaded.Releases, T2Loaded.IsInstance));
-		Assert.NotSame(loaded, T2Loaded.I);
-		Assert.Equal(2, T2Loaded.Installs);
+		Assert.Equal((1, false), (TestLoadedSingleton.Releases, TestLoadedSingleton.IsInstance));
+		Assert.NotSame(loaded, TestLoadedSingleton.I);
+		Assert.Equal(2, TestLoadedSingleton.Installs);
 	}
 
 	static Camera MainCamera(bool orthographic)
@@ -320,24 +320,24 @@ public class DataTests
 	}
 }
 
-// Test-only singletons (global namespace, so Resources.Load("Mgr/T2Loaded") finds the script).
-public class T2Code : SingletonCode<T2Code>
+// Test-only singletons (global namespace, so Resources.Load("Mgr/TestLoadedSingleton") finds the script).
+public class TestCodeSingleton : SingletonCode<TestCodeSingleton>
 {
 	public static int Installs, Releases;
-	public T2Code SeenInInstall;
-	T2Code() { }
+	public TestCodeSingleton SeenInInstall;
+	TestCodeSingleton() { }
 	protected override void Install() { Installs++; SeenInInstall = Instance; }
 	protected override void Release() { Releases++; }
 }
 
-public class T2Scene : SingletonMono<T2Scene>
+public class TestSceneSingleton : SingletonMono<TestSceneSingleton>
 {
 	public static int Installs, Releases;
 	protected override void Install() { Installs++; }
 	protected override void Release() { Releases++; }
 }
 
-public class T2Loaded : SingletonMono<T2Loaded>
+public class TestLoadedSingleton : SingletonMono<TestLoadedSingleton>
 {
 	public static int Installs, Releases;
 	protected override void Install() { Installs++; }
